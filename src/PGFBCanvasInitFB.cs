@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds only a tween reference for other code to use.
+/// </summary>
+public class PGFBCanvasInitFB : MonoBehaviour {
+	public PGMultiAlphaTween mtw;
+
+}

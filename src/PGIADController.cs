@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PGIADController : MonoBehaviour
+{
+    public static PGIADController inst = null;
+}

@@ -1,0 +1,244 @@
+using CYVOLIO;
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using PGMiniJSON;
+using System.Linq;
+
+#region FAKE_FLOAT_CLASS
+public class PGLevelDB : MonoBehaviour
+{
+    #region VARIABLES
+
+    public List<PGLevelPack> Packs = new List<PGLevelPack>();
+    public List<LevelSolvedDB> LevelSolveds = new List<LevelSolvedDB>();
+    public TextAsset ENDB;
+    public TextAsset TRDB;
+    public TextAsset DailyEN, DailyTR;
+
+    /// <summary>
+    /// Per-language limits. Load reads packs P1 up to MaxPackID, so the text data needs at least
+    /// that many packs.
+    /// </summary>
+    public Dictionary<string, eLevelDBLimit> LevelDBLimit = new Dictionary<string, eLevelDBLimit>()
+    {
+        {
+            "EN",new eLevelDBLimit
+            {
+                MaxPackID=4,
+                MaxLevelID=100
+            }
+        },
+        {
+            "TR",new eLevelDBLimit
+            {
+                MaxPackID=4,
+                MaxLevelID=220
+            }
+        }
+    };
+
+    public static PGLevelDB inst = null;
+
+    public int LastPackID
+    {
+        get { return LevelDBLimit[PGSettings.inst.GameLanguage == eLanguage.Turkish ? "TR" : "EN"].MaxPackID; }
+    }
+
+    public int LastLevelID
+    {
+        get { return LevelDBLimit[PGSettings.inst.GameLanguage == eLanguage.Turkish ? "TR" : "EN"].MaxLevelID; }
+    }
+
+    #endregion
+
+    void Awake()
+    {
+        inst = this;
+        PGSettings.inst.OnGameLanguageChange += OnGameLanguageChange;
+    }
+
+    void OnGameLanguageChange(eLanguage lang)
+    {
+        Load();
+    }
+
+    /// <summary>
+    /// Replaces all counts with the rows under "Data". With no "Data" key the list stays empty and
+    /// every lookup returns 0.
+    /// </summary>
+    public void ParseSolvedCounts(Dictionary<string, object> data)
+    {
+        LevelSolveds.Clear();
+        if (data.ContainsKey("Data"))
+        {
+            List<object> dataGetFriends = (List<object>)data["Data"];
+            for (int i = 0; i < dataGetFriends.Count; i++)
+            {
+                Dictionary<string, object> friend = (Dictionary<string, object>)dataGetFriends[i];
+                LevelSolvedDB l = new LevelSolvedDB();
+                l.Lang = friend["LangID"].ToString();
+                l.Category = int.Parse(friend["Category"].ToString());
+                l.Level=int.Parse(friend["Level"].ToString());
+                l.Count = long.Parse(friend["Count"].ToString());
+                LevelSolveds.Add(l);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Linear search; a level that is not listed returns 0 rather than failing.
+    /// </summary>
+    public long GetLevelSolvedCnt(string LangCode,int Category, int Level)
+    {
+        for(int i = 0; i < LevelSolveds.Count; i++)
+        {
+            LevelSolvedDB s = LevelSolveds[i];
+            if (s.Lang.Equals(LangCode) && s.Category==Category && s.Level==Level) return s.Count;
+        }
+
+        return 0;
+    }
+
+    void OnDestroy()
+    {
+        inst = null;
+    }
+
+    void Start()
+    {
+    }
+
+    int i;
+    public void LoadDailyPuzzle()
+    {
+        DateTime n = System.DateTime.Now;
+        // DayOfYear runs from 1 to 366, so it is used as a 1-based line number in each daily file.
+        // On day 40, line index 39 is used.
+        int id = n.DayOfYear;
+
+        string str = string.Empty;
+        string tr = string.Empty;
+        List<string> DailyPuzzlesEN = DailyEN.text.Split(new char[] { '\n' }).PGToList();
+        if (id <= DailyPuzzlesEN.Count)
+        {
+            str = DailyPuzzlesEN[id - 1];
+        }
+
+        List<string> DailyPuzzlesTR = DailyTR.text.Split(new char[] { '\n' }).PGToList();
+        if (id <= DailyPuzzlesTR.Count)
+        {
+            tr = DailyPuzzlesTR[id - 1];
+        }
+
+        DailyPuzzlesEN.Clear();
+        DailyPuzzlesEN = null;
+        DailyPuzzlesTR.Clear();
+        DailyPuzzlesTR = null;
+        // When the file has fewer lines than the day number, str stays empty, Split gives one
+        // element, and reading index 1 fails.
+        string[] dpEN = str.Split(new char[] { ',' });
+        string[] dpTR = tr.Split(new char[] { ',' });
+
+        // Cleared first because Dictionary.Add throws when a language key is already present.
+        PGSession.inst.DailyPuzzles.Clear();
+        PGSession.inst.DailyPuzzles.Add(eLanguage.English, new DailyPuzzleDef
+        {
+            word = dpEN[0].Trim(),
+            letters = dpEN[1].Trim()
+        });
+
+        PGSession.inst.DailyPuzzles.Add(eLanguage.Turkish, new DailyPuzzleDef
+        {
+            word = dpTR[0].Trim(),
+            letters = dpTR[1].Trim()
+        });
+
+        i++;
+   }
+
+    /// <summary>
+    /// Rebuilds every pack for the current language; it runs again on each language change.
+    /// </summary>
+    public void Load()
+    {
+        _D.Log("LevelDB Load", false);
+        int bsize = PGSession.inst.AktifPackID;
+        Packs.Clear();
+
+        string lang = PGBoard.inst.GetLangCode();
+        TextAsset db = null;
+        if (lang == "EN")
+        {
+            db = ENDB;
+        }
+        else if (lang == "TR")
+        {
+            db = TRDB;
+        }
+
+        Dictionary<string, object> items = (Dictionary<string, object>)Json.Deserialize(db.text);
+        for (int i = 1; i <= LastPackID; i++)
+        {
+            PGLevelPack pack = new PGLevelPack();
+            Dictionary<string, object> packsevels = (Dictionary<string, object>)items["P" + i];
+            if (packsevels.ContainsKey("Size"))
+            {
+                pack.Size = int.Parse(packsevels["Size"].ToString());
+            }
+
+            if (packsevels.ContainsKey("Levels"))
+            {
+                List<object> levels = (List<object>)packsevels["Levels"];
+                int deneme = 1;
+                foreach (object j in levels)
+                {
+                    Dictionary<string, object> level = (Dictionary<string, object>)j;
+                    PGLevel l = new PGLevel();
+                    // Level IDs are the 1-based position within the pack's list, and the JSON does
+                    // not supply them.
+                    l.LevelID = deneme++;
+                    l.pack = pack;
+
+                    if (level.ContainsKey("Word"))
+                    {
+                        List<object> words = (List<object>)level["Word"];
+                        foreach (object k in words)
+                        {
+                            l.words.Add(k.ToString());
+                        }
+                    }
+
+                    if (level.ContainsKey("Letters"))
+                    {
+                        l.Generate(level["Letters"].ToString());
+                    }
+
+                    if (level.ContainsKey("PPL"))
+                    {
+                        l.PPL = int.Parse(level["PPL"].ToString());
+                    }
+
+                    pack.Levels.Add(l);
+                }
+            }
+            Packs.Add(pack);
+        }
+    }
+
+    public PGLevel getLevel(int packID, int levelID)
+    {
+
+        _D.Log("pack:" + packID + "  level:" + levelID, false);
+        _D.Log("Pack cnt: " + Packs.Count, false);
+        // Both IDs are 1-based, so pack 1 and level 1 map to index 0.
+        return Packs[packID - 1].Levels[levelID - 1];
+    }
+
+    public int getLastLevelPack(int packID)
+    {
+        _D.Log("packID: " + packID + " pack count:" + Packs.Count, false);
+        return Packs[packID - 1].Levels.Count;
+    }
+}
+#endregion

@@ -1,0 +1,30 @@
+using UnityEngine;
+using System;
+using DG.Tweening;
+using TMPro;
+
+public static class PGTextMeshProCounter
+{
+	/// <summary>
+	/// Tweens an integer from start to num and rewrites the text only when the shown value changes,
+	/// not on every tween update.
+	/// </summary>
+	public static void PGCountIt(this TextMeshPro tm, int num, float time, float delay = 0, Action OnCompleted = null, int start = 0)
+	{	
+		int oldnum = start;
+		int current = start;
+		DOTween.To(()=> oldnum, x => oldnum = x, num, time).SetDelay(delay).OnUpdate(()=> {
+			if (current != oldnum)
+			{
+				current = oldnum;
+				tm.text = oldnum.ToString();				
+				tm.ForceMeshUpdate();
+			}
+		}).OnComplete(()=>{
+			if (OnCompleted != null)
+			{
+				OnCompleted();	
+			}
+		});		
+	}
+}
