@@ -463,7 +463,7 @@ public class PGBoard : MonoBehaviour
 	{
 		if (PGSession.inst.isGameStarted)
 		{
-			if(PGSession.inst.GameType == eGameType.Adventure)
+			if(PGSession.inst.GameType == eGameTypes.Adventure)
 			{
 				if (Input.GetMouseButtonUp (0)) {
 					CheckSelectedLetters();

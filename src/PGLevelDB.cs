@@ -26,14 +26,14 @@ public class PGLevelDB : MonoBehaviour
             "EN",new eLevelDBLimit
             {
                 MaxPackID=4,
-                MaxLevelID=100
+                MaxLevelID=3
             }
         },
         {
             "TR",new eLevelDBLimit
             {
                 MaxPackID=4,
-                MaxLevelID=220
+                MaxLevelID=3
             }
         }
     };

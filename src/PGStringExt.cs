@@ -15,4 +15,15 @@ public static class PGStringExt
 		for(int i=0; i<r; i++) ret += s;
 		return ret;
 	}
+
+	/// <summary>
+	/// Accented letters become their plain Latin letter (e.g. "Şükrü" gives "Sukru").
+	/// </summary>
+	public static string ReplaceNonLatinChars(this string s){
+		string d = s.Replace('ı', 'i').Normalize(System.Text.NormalizationForm.FormD);
+		System.Text.StringBuilder sb = new System.Text.StringBuilder();
+		foreach(char c in d)
+			if(System.Globalization.CharUnicodeInfo.GetUnicodeCategory(c) != System.Globalization.UnicodeCategory.NonSpacingMark) sb.Append(c);
+		return sb.ToString().Normalize(System.Text.NormalizationForm.FormC);
+	}
 }

@@ -1,0 +1,5 @@
+public enum FBSmartTVHttpMethod
+{
+	GET,
+	POST
+}

@@ -1,0 +1,5 @@
+public enum eGameModes
+{
+	Idle,
+	Started
+}

@@ -1,0 +1,5 @@
+public enum eGameTypes
+{
+	Adventure,
+	Daily
+}

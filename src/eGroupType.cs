@@ -1,0 +1,8 @@
+/// <summary>
+/// A Platform group restricts where its object lives; an Action group runs actions.
+/// </summary>
+public enum eGroupType
+{
+	Platform,
+	Action
+}

@@ -1,0 +1,6 @@
+public enum ePlatformTransformActions
+{
+	Set,
+	Add,
+	Sub
+}

@@ -1,0 +1,8 @@
+public enum eUPGameObjectAction
+{
+	DestroyObject,
+	DisableObject,
+	EnableObject,
+	SendMessage,
+	SendMessageUpwards
+}

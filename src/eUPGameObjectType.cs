@@ -1,0 +1,5 @@
+public enum eUPGameObjectType
+{
+	GameObject,
+	Component
+}

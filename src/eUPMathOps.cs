@@ -1,0 +1,6 @@
+public enum eUPMathOps
+{
+	Set,
+	Add,
+	Multiply
+}

@@ -1,0 +1,7 @@
+public enum eUPSceneLoadOptions
+{
+	Normal,
+	Async,
+	Additive,
+	AdditiveAsync
+}

@@ -1,0 +1,6 @@
+public enum eUPTransformAType
+{
+	Position,
+	Rotation,
+	Scale
+}

@@ -1,0 +1,5 @@
+public enum eiOSDevice
+{
+	Unknown,
+	NonIOSDevice
+}

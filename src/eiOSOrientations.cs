@@ -1,0 +1,9 @@
+public enum eiOSOrientations
+{
+	Unknown,
+	Portrait,
+	UpsideDown,
+	Landscape,
+	LandscapeRight,
+	AutoRotation
+}
