@@ -205,7 +205,8 @@ static class Scenes
 		v.tmGamePlay_SolvedCount = Text("tmGamePlay_SolvedCount", v.trLevelDetails.transform);
 		v.goFBAskFriends = Obj("FBAskFriends", w);
 		v.tmGamePlayScore = Text("tmGamePlayScore", w, "0");
-		v.tmGamePlay_CoinCount = Text("tmGamePlay_CoinCount", w, "0");
+		// The coin count stands in a top bar over every window.
+		v.tmGamePlay_CoinCount = Text("tmGamePlay_CoinCount", Obj("TopBar").transform, "0");
 		v.tmGameTimer = Text("tmGameTimer", w, "", false);
 		v.HintUi = Make<tk2dUIItem>("HintButton", w);
 		Col(v.HintUi);
