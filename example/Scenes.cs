@@ -113,18 +113,25 @@ static class Scenes
 		Make<PGTaskManager>("PGTaskManager");
 		Make<PGSettings>("PGSettings");
 		Make<PGTimer>("PGTimer");
+		// The main camera; PGPostRenderCaller beside it hears when a frame is drawn.
+		GameObject cam = Obj("Main Camera");
+		cam.tag = "MainCamera";
+		cam.AddComponent<Camera>();
+		cam.AddComponent<PGPostRenderCaller>();
 		PGVars v = Make<PGVars>("PGVars");
 		Make<PGSceneManager>("PGSceneManager");
 		PGLocalization loc = Make<PGLocalization>("PGLocalization");
 		loc.Locale_English = Asset("locale_en.txt");
 		loc.Locale_Turkish = Asset("locale_tr.txt");
-		loc.localeHelpers = new PGTMProLocaleHelper[0];
 		PGAudioManager audio = Make<PGAudioManager>("PGAudioManager");
 		v.SuccessAS = Add<AudioSource>(audio);
 		v.WrongAS = Add<AudioSource>(audio);
 		v.AAAA_AS = Add<AudioSource>(audio);
 		v.DailySolved_AS = Add<AudioSource>(audio);
 		v.BGMusic_AS = Add<AudioSource>(audio);
+		// The effects' clips (a second each), so a played effect reads as playing.
+		foreach (AudioSource fx in new[] { v.SuccessAS, v.WrongAS, v.AAAA_AS, v.DailySolved_AS })
+			fx.clip = new AudioClip();
 		Make<PGUserProgress>("PGUserProgress");
 		Make<PGSession>("PGSession");
 		PGLevelDB db = Make<PGLevelDB>("PGLevelDB");
@@ -174,6 +181,7 @@ static class Scenes
 		v.NormalTextColor = Color.black;
 		v.selectedTextColor = Color.white;
 		v.WindowAnimIntroCurve = AnimationCurve.EaseInOut(0, 0, 1, 1);
+		v.sDefaultSprite = new Sprite { name = "DefaultAvatar" };
 		v.LetterFallDownCurve = AnimationCurve.EaseInOut(0, 0, 1, 1);
 
 		// Main menu, with the daily puzzle icon and the cross-promotion button.
@@ -235,6 +243,15 @@ static class Scenes
 		set.soundFX = Make<tk2dUIScrollbar>("SoundFX", w);
 		set.AudioContainer = Obj("Audio", w).transform;
 		v.SFXSlider = Make<PGSettingsSlider>("SFXSlider", set.AudioContainer);
+		v.SFXSlider.ChangeIcon = true;
+		v.SFXSlider.tmIcon = Text("tmIcon", v.SFXSlider.transform, "\U0001F509");
+		v.SFXSlider.OffIcon = "\U0001F507";
+		v.SFXSlider.HalfIcon = "\U0001F509";
+		v.SFXSlider.OnIcon = "\U0001F50A";
+		// The effects bar tells the slider its value; the music bar sets the music's volume.
+		set.soundFX.sendMessageTarget = v.SFXSlider.gameObject;
+		set.soundFX.SendMessageOnScrollMethodName = "OnScrollbarChange";
+		set.bgMusic.OnScroll += bar => v.BGMusic_AS.volume = bar.Value;
 
 		PGWindow_Profile prof = Window<PGWindow_Profile>(out w);
 		prof.Window = w.gameObject;
@@ -251,6 +268,7 @@ static class Scenes
 		prof.goBeyazBG = Obj("WhiteBG", w);
 		prof.SSFlash = Make<tk2dSprite>("SSFlash", w, false);
 		Avatar(w);
+		loc.localeHelpers = new[] { Label("tmSettingsTitle", set.Window.transform, "SETTINGS"), Label("tmProfileTitle", w, "PROFILE") };
 
 		PGWindow_Leaderboard lb = Window<PGWindow_Leaderboard>(out w);
 		lb.Window = w.gameObject;
@@ -262,6 +280,13 @@ static class Scenes
 		lb.GlobalContentParent = Obj("Content", lb.goGlobal.transform).transform;
 		lb.FBConnect = Obj("FBConnect", w);
 		lb.Loading = Obj("Loading", w);
+		PGLeaderboardTabController tabs = Make<PGLeaderboardTabController>("PGLeaderboardTabController", w);
+		tabs.sFriend = Make<tk2dSprite>("FriendTab", tabs.transform);
+		tabs.tmFriend = Text("tmFriend", tabs.sFriend.transform, "Friends");
+		tabs.sGlobal = Make<tk2dSprite>("GlobalTab", tabs.transform);
+		tabs.tmGlobal = Text("tmGlobal", tabs.sGlobal.transform, "Global");
+		tabs.SelectedTextColor = Color.white;
+		tabs.NormalTextColor = new Color(0.5f, 0.5f, 0.5f);
 
 		PGWindow_DailyPuzzle dp = Window<PGWindow_DailyPuzzle>(out w);
 		dp.Window = w.gameObject;
@@ -271,12 +296,12 @@ static class Scenes
 		for (int i = 0; i < 5; i++)
 		{
 			DailyPuzzleDayItem d = dp.DayItems[i] = Make<DailyPuzzleDayItem>("Day" + (i + 1), dp.Container.transform);
-			d.goPast = Obj("Past", d.transform, false);
-			d.goCurrent = Obj("Current", d.transform, false);
-			d.goFuture = Obj("Future", d.transform);
+			d.goPast = Text("Past", d.transform, "past", false).gameObject;
+			d.goCurrent = Text("Current", d.transform, "current", false).gameObject;
+			d.goFuture = Text("Future", d.transform, "future").gameObject;
 		}
-		dp.TodaySolved = Obj("TodaySolved", w, false);
-		dp.btnPlay = Obj("Play", w);
+		dp.TodaySolved = Text("TodaySolved", w, "Today solved", false).gameObject;
+		dp.btnPlay = Text("Play", w, "Play").gameObject;
 
 		PGWindow_DailyPuzzleCompleted dpc = Window<PGWindow_DailyPuzzleCompleted>(out w);
 		dpc.Window = w.gameObject;
@@ -325,9 +350,22 @@ static class Scenes
 		promo.AppListScroll = Add<tk2dUIScrollableArea>(promo.AppList.transform);
 		promo.AppListContent = Obj("Content", promo.AppList.transform).transform;
 		promo.AppListButton = v.BriroTecButton;
+		// The list button (shown once the images are in) opens the list.
+		tk2dUIItem listButton = v.BriroTecButton.AddComponent<tk2dUIItem>();
+		listButton.sendMessageTarget = promo.gameObject;
+		listButton.SendMessageOnClickMethodName = "ShowAppList";
 
 		Prefabs(v, mbm);
 		Wake();
+	}
+
+	// A fixed title, translated by PGLocalization through its helper.
+	static PGTMProLocaleHelper Label(string name, Transform parent, string key)
+	{
+		PGTMProLocaleHelper h = Make<PGTMProLocaleHelper>(name, parent);
+		h.tmText = Add<TextMeshPro>(h);
+		h.LocaleKey = key;
+		return h;
 	}
 
 	// The player's picture, swapped by PGSettings' avatar events.
@@ -380,6 +418,7 @@ static class Scenes
 		v.pfDailyLetterB = lb.gameObject;
 
 		PGFBUserItem row = Make<PGFBUserItem>("LeaderboardRow", pf);
+		Add<MeshRenderer>(row);
 		row.AvatarParent = Obj("Avatar", row.transform).transform;
 		row.tmName = Make<TextMesh>("tmName", row.transform).gameObject.AddComponent<PGTextMesh>();
 		row.tmOrder = Text("tmOrder", row.transform);

@@ -39,7 +39,7 @@ public class PGFBAvatarManager : MonoBehaviour
             var u = queue.Dequeue();
             var url = GetUrl(u.FBID);
             // Cache key must match the "{FBID}_{AvatarSize}.png" name AttachSpriteTo looks for in
-            // the temporary cache path.
+            // the persistent data path.
             var fileCatch = u.FBID + "_" + AvatarSize.ToString();
             StartCoroutine(startDownload(url, fileCatch));
         }
@@ -73,7 +73,7 @@ public class PGFBAvatarManager : MonoBehaviour
         Debug.Log("AttachSpriteTo");
         Texture2D tMap = null;
         // E.g. FBID 123 at size 200 looks for "123_200.png".
-        var cacheFile = string.Format("{0}{1}{2}_{3}.png", Application.temporaryCachePath, Path.DirectorySeparatorChar, FBID, AvatarSize);
+        var cacheFile = string.Format("{0}{1}{2}_{3}.png", Application.persistentDataPath, Path.DirectorySeparatorChar, FBID, AvatarSize);
         if (File.Exists(cacheFile))
         {
             byte[] fileData = File.ReadAllBytes(cacheFile);

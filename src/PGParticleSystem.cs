@@ -57,9 +57,9 @@ public class PGParticleSystem : MonoBehaviour
 
 	void FixedUpdate()
 	{
-		// Emits when frameCount is a multiple of ceil(SpawnPerSecond / BaseSpeed), e.g. 10 and 1
-		// give every 10th frame; BaseSpeed of zero or less breaks this divisor.
-		if (aktif && Time.frameCount%Mathf.CeilToInt(SpawnPerSecond/BaseSpeed) == 0)
+		// Emits when frameCount is a multiple of ceil(spawntime / BaseSpeed), e.g. 10 a second at 1
+		// gives every 5th frame; BaseSpeed of zero or less breaks this divisor.
+		if (aktif && Time.frameCount%Mathf.CeilToInt(spawntime/BaseSpeed) == 0)
 			EmitPrefab();
 	}
 
@@ -102,7 +102,7 @@ public class PGParticleSystem : MonoBehaviour
 		float translateSpeed = UnityEngine.Random.Range(MinTranslateSpeed, MaxTranslateSpeed);
 		float rotateSpeed = UnityEngine.Random.Range(MinRotateSpeed, MaxRotateSpeed);
 		Vector3 Translate = PGUtils.RandomV3(MinTranslate, MaxTranslate);
-		Vector3 Rotate = PGUtils.RandomV3(MinRotation, MaxRotation);
+		Vector3 Rotate = PGUtils.RandomV3(MinRotate, MaxRotate);
 		// Higher BaseSpeed shortens life; e.g. MaxLifetime 4 at BaseSpeed 2 gives 2 seconds.
 		float minLifetime = MinLifetime/BaseSpeed;
 		float maxLifetime = MaxLifetime/BaseSpeed;

@@ -138,6 +138,8 @@ public class PGSceneManager : MonoBehaviour
 		PGSession.inst.GameMode = eGameModes.Idle;
 		PGTimer.inst.StopTimer();
 		PGBoard.inst.clearAllSelection();
+		// The progress line reads COMPLETED once the last level is solved.
+		PGWindow_MainMenu.inst.UpdateProgress();
 		PGWindow_MainMenu.inst.Open();
 	}
 

@@ -36,6 +36,7 @@ public class PGWindow_DailyPuzzle : PGWindow {
 	{
 		col.enabled = false;
 		isClosing = false;
+		UpdateDailyItems ();
 
 		PGWindowManager.inst.Add( this );
 		PGSceneManager.inst.IntroWindow( Window.transform );

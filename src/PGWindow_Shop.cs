@@ -44,6 +44,10 @@ public class PGWindow_Shop : PGWindow
 	public override void Open ()
 	{
 		
+		isClosing = false;
+		isOpened = true;
+		PGWindowManager.inst.Add( this );
+		PGSceneManager.inst.IntroWindow( Window.transform );
 	}
 
 	public override void Close ()

@@ -142,7 +142,8 @@ namespace Facebook.Unity
 				if (s.frame == Time.frameCount || !s.ready()) continue;
 				pending.Remove(s);
 				if (pending.Count == 0) EngineHost.OnFrame -= OnFrame;
-				s.run();
+				try { s.run(); }
+				catch (Exception e) { Debug.LogException(e); } // as Unity logs a callback's exception
 			}
 		}
 	}

@@ -6,11 +6,12 @@
 //   EngineHost.RegisterScene(name, build); EngineHost.LoadScene(name)   scenes are builder callbacks;
 //       loading destroys the roots not marked DontDestroyOnLoad, then runs the builder
 //   EngineHost.Frame()       one frame of 1/60 s: pending WWW finished (waits up to 10 s), scene loads,
-//       Start, FixedUpdate, Update, coroutines, Invoke, OnFrame, LateUpdate, Destroy
+//       Start, FixedUpdate, Update, coroutines, Invoke, OnFrame, LateUpdate, OnPostRender, OnBecameVisible, Destroy
 //   EngineHost.Run(seconds)  frames for that simulated time
 //   EngineHost.OnFrame       per-frame hook for other stand-ins (DOTween advances its tweens there)
 //   EngineHost.Log           Debug.Log sink (default Console.Out)
 //   EngineHost.OpenedURLs, QuitRequested   what Application.OpenURL / Quit asked for
+//   EngineHost.Reachability   what Application.internetReachability answers (NotReachable: offline)
 //   EngineHost.Reset()       destroys everything, clears the engine's state, clock to 0 (registered
 //       scenes, Hosts, paths, Log and OnFrame are kept)
 //   EngineHost.AllObjects()  the live GameObjects
@@ -32,6 +33,7 @@ namespace UnityEngine
 		public static Action<string> Log = s => Console.Out.WriteLine(s);
 		public static List<string> OpenedURLs = new List<string>();
 		public static bool QuitRequested;
+		public static NetworkReachability Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 
 		public static void RegisterScene(string name, Action build) => Engine.scenes[name] = build;
 		public static void LoadScene(string name) => Engine.LoadScene(name);
@@ -47,6 +49,7 @@ namespace UnityEngine
 			Engine.Reset();
 			OpenedURLs.Clear();
 			QuitRequested = false;
+			Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		}
 	}
 
@@ -319,6 +322,17 @@ namespace UnityEngine
 			RunInvokes();
 			onFrame?.Invoke();
 			Each("LateUpdate");
+			// The frame is drawn: OnPostRender for the scripts beside a camera.
+			foreach (MonoBehaviour mb in behaviours.ToArray())
+				if (!mb.destroyed && mb.started && mb.onEnabled && mb.GetComponent<Camera>() && Find(mb.GetType(), "OnPostRender", false) != null) Message(mb, "OnPostRender");
+			// Everything active is on screen: OnBecameVisible to the scripts beside a renderer when it shows.
+			foreach (MonoBehaviour mb in behaviours.ToArray())
+				if (!mb.destroyed && Find(mb.GetType(), "OnBecameVisible", false) != null)
+				{
+					bool seen = mb.gameObject.activeInHierarchy && mb.GetComponent<Renderer>() != null;
+					if (seen && !mb.visible) Message(mb, "OnBecameVisible");
+					mb.visible = seen;
+				}
 
 			foreach (KeyValuePair<Object, float> d in destroys.ToArray())
 				if (d.Value <= Time.time) { destroys.Remove(d); DestroyNow(d.Key); }

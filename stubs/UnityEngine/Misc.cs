@@ -27,7 +27,7 @@ namespace UnityEngine
 		public static bool isEditor => false;
 		public static string persistentDataPath => EngineHost.PersistentDataPath;
 		public static string temporaryCachePath => EngineHost.TemporaryCachePath;
-		public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
+		public static NetworkReachability internetReachability => EngineHost.Reachability;
 		public static SystemLanguage systemLanguage => SystemLanguage.English;
 		public static void OpenURL(string url) { EngineHost.OpenedURLs.Add(url); Debug.Log("Application.OpenURL: " + url); }
 		public static void Quit() { EngineHost.QuitRequested = true; Debug.Log("Application.Quit"); }
