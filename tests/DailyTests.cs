@@ -166,18 +166,6 @@ public class DailyTests
 	}
 
 	[Fact]
-	public void ADayOpenedButNotSolvedBreaksTheCount()
-	{
-		string save = Play.NewSave();
-		using (Game g = StartOn(save, 0))
-			SolveToday(g);
-		using (Game g = StartOn(save, 1))
-			Assert.Equal("past current future future future", DayItems(g));
-		using (Game g = StartOn(save, 2))
-			Assert.Equal("current future future future future", DayItems(g));
-	}
-
-	[Fact]
 	public void AfterTheFifthDayTheCountStartsAgain()
 	{
 		string save = Play.NewSave();

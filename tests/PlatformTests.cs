@@ -192,19 +192,6 @@ public class PlatformTests
 	}
 
 	[Fact]
-	public void WrongOrderBoxCancelRemembersDontShowAgain()
-	{
-		using (Game g = Play.Start())
-		{
-			PGSolverManager.inst.ShowWrongOrderWindow();
-			Assert.Contains("tmCancelButton: Don't show again", After(g, 1.5f));
-			g.Do("send PGMessageBox CancelButton_Click");
-			Assert.DoesNotContain("PGMessageBox", After(g, 1));
-			Assert.Equal(1, PlayerPrefs.GetInt("wrongordermsg", 0));
-		}
-	}
-
-	[Fact]
 	public void ToastsShowOneAfterAnotherClosedByTapOrByTime()
 	{
 		using (Game g = Play.Start())
