@@ -157,6 +157,7 @@ public class PGSceneManager : MonoBehaviour
 		{
 			PGUserProgress.inst.DecCoin(PGVars.inst.HINTCOST);
 			PGStatManager.inst.StatHintUsed();
+			PGStatManager.inst.SaveStats();
 			PGEvents.FireOnHintUsed();
 			PGSession.inst.SaveUsedHints();
 		}

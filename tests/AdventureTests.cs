@@ -7,9 +7,9 @@ public class AdventureTests
 {
 	// A launch with the progress on the given level (as the game server's progress is taken in),
 	// that level opened by the play button.
-	static Game At(int pack, int level)
+	static Game At(int pack, int level, string save = null)
 	{
-		Game g = Play.Start();
+		Game g = Play.Start(save);
 		PGUserProgress.inst.UpdateProgress(pack, 1, level, 1, 0, 0);
 		g.Do("send PGSceneManager PlayGame");
 		g.Do("wait 1");
@@ -146,14 +146,17 @@ public class AdventureTests
 	[Fact]
 	public void HintOpensTheNextLetterForItsCostAndCountsIt()
 	{
-		using (Game g = At(1, 1))
+		string save = Play.NewSave();
+		using (Game g = At(1, 1, save))
 		{
 			g.Do("send PGSceneManager Hint_Click");
 			string screen = g.Do("wait 1") + g.Do("screen");
 			Assert.Contains("words: W•••\n", screen);
 			Assert.Contains("tmGamePlay_CoinCount: 180\n", screen);
-			Assert.Equal(1, PGStatManager.inst.HintUsed);
 		}
+		// The count is saved with the hint.
+		using (Game g = Play.Start(save))
+			Assert.Equal(1, PGStatManager.inst.HintUsed);
 	}
 
 	[Fact]
