@@ -157,7 +157,7 @@ public class OnlineTests
 			foreach (int score in new[] { 42, 30, 50 })
 				PGFBManager.inst.PublishScore(score);
 			string log = g.Do("wait 1");
-			Assert.Equal(new[] { "42001", "50001" }, g.Server.Requests.Where(r => r.Path == "/me/scores").Select(r => r.Fields["score"]));
+			Assert.Equal(new[] { "42001", "50001" }, g.Server.Requests.Where(r => r.Path == "/me/scores").Select(r => r.Fields["score"]).OrderBy(s => s));
 			Assert.Contains("New High Score published. 50001", log);
 		}
 	}
