@@ -38,8 +38,7 @@ public class PGAvatarLoad : MonoBehaviour
 
 		if (string.IsNullOrEmpty(www.error) && www.texture != null)
 		{
-			Texture2D tex = www.texture;
-			PGVars.inst.sFacebookSprite = Sprite.Create(tex, new Rect(0f, 0f, tex.width, tex.height), new Vector2(0.5f, 0.5f), 100.0f);
+			PGVars.inst.sFacebookSprite = PGUtils.MakeSprite(www.texture);
 			if (fireChange)
 				PGSettings.inst.FireAvatarChange();
 		}
