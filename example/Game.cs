@@ -26,8 +26,6 @@ public class Game : IDisposable
 		EngineHost.Log = line => g.output.AppendLine(line);
 		string save = Path.GetFullPath(saveFolder);
 		EngineHost.PersistentDataPath = save;
-		EngineHost.TemporaryCachePath = Path.Combine(save, "cache");
-		Directory.CreateDirectory(EngineHost.TemporaryCachePath);
 
 		g.Server = new Services.ServicesServer();
 		g.Server.Start();

@@ -8,22 +8,22 @@ namespace DG.Tweening
 {
 	public static class DOTween
 	{
-		public static Tweener To(DOGetter<int> getter, DOSetter<int> setter, int end, float duration)
+		public static Tweener To(Func<int> getter, Action<int> setter, int end, float duration)
 		{
 			return new Tweener(null, duration, () => { int s = getter(); return e => setter((int)Math.Round(s + (end - s) * e)); });
 		}
 
-		public static Tweener To(DOGetter<Color> getter, DOSetter<Color> setter, Color end, float duration)
+		public static Tweener To(Func<Color> getter, Action<Color> setter, Color end, float duration)
 		{
 			return new Tweener(null, duration, () => { Color s = getter(); return e => setter(Lerp(s, end, e)); });
 		}
 
-		public static Tweener ToAlpha(DOGetter<Color> getter, DOSetter<Color> setter, float end, float duration)
+		public static Tweener ToAlpha(Func<Color> getter, Action<Color> setter, float end, float duration)
 		{
 			return Alpha(null, getter, setter, end, duration);
 		}
 
-		internal static Tweener Alpha(object target, DOGetter<Color> getter, DOSetter<Color> setter, float end, float duration)
+		internal static Tweener Alpha(object target, Func<Color> getter, Action<Color> setter, float end, float duration)
 		{
 			return new Tweener(target, duration, () =>
 			{
@@ -40,12 +40,12 @@ namespace DG.Tweening
 
 	public static class ShortcutExtensions
 	{
-		static Tweener V3(Transform t, DOGetter<Vector3> get, DOSetter<Vector3> set, Vector3 end, float duration)
+		static Tweener V3(Transform t, Func<Vector3> get, Action<Vector3> set, Vector3 end, float duration)
 		{
 			return new Tweener(t, duration, () => { Vector3 s = get(); return e => set(s + (end - s) * e); });
 		}
 
-		public static Tweener DOMove(this Transform t, Vector3 end, float duration, bool snapping = false)
+		public static Tweener DOMove(this Transform t, Vector3 end, float duration)
 		{
 			return V3(t, () => t.position, x => t.position = x, end, duration);
 		}
@@ -55,30 +55,23 @@ namespace DG.Tweening
 			return V3(t, () => t.localScale, x => t.localScale = x, end, duration);
 		}
 
-		public static Tweener DOLocalMoveX(this Transform t, float end, float duration, bool snapping = false)
+		public static Tweener DOLocalMoveX(this Transform t, float end, float duration) { return LocalMove(t, true, end, duration); }
+
+		public static Tweener DOLocalMoveY(this Transform t, float end, float duration, bool snapping = false) { return LocalMove(t, false, end, duration); }
+
+		static Tweener LocalMove(Transform t, bool x, float end, float duration)
 		{
 			return new Tweener(t, duration, () =>
 			{
-				float s = t.localPosition.x;
-				return e => { Vector3 p = t.localPosition; p.x = s + (end - s) * e; t.localPosition = p; };
+				float s = x ? t.localPosition.x : t.localPosition.y;
+				return e => { Vector3 p = t.localPosition; float v = s + (end - s) * e; if (x) p.x = v; else p.y = v; t.localPosition = p; };
 			});
 		}
 
-		public static Tweener DOLocalMoveY(this Transform t, float end, float duration, bool snapping = false)
+		// LocalAxisAdd (the only mode used): turns by the given angles about the object's own axes.
+		public static Tweener DORotate(this Transform t, Vector3 end, float duration, RotateMode mode)
 		{
-			return new Tweener(t, duration, () =>
-			{
-				float s = t.localPosition.y;
-				return e => { Vector3 p = t.localPosition; p.y = s + (end - s) * e; t.localPosition = p; };
-			});
-		}
-
-		// LocalAxisAdd turns by the given angles about the object's own axes; other modes go to the given euler angles.
-		public static Tweener DORotate(this Transform t, Vector3 end, float duration, RotateMode mode = RotateMode.Fast)
-		{
-			if (mode == RotateMode.LocalAxisAdd)
-				return new Tweener(t, duration, () => { Quaternion s = t.localRotation; return e => t.localRotation = s * Quaternion.Euler(end * e); });
-			return V3(t, () => t.eulerAngles, x => t.eulerAngles = x, end, duration);
+			return new Tweener(t, duration, () => { Quaternion s = t.localRotation; return e => t.localRotation = s * Quaternion.Euler(end * e); });
 		}
 
 		public static Tweener DOFade(this tk2dBaseSprite s, float end, float duration)

@@ -8,11 +8,9 @@ using UnityEngine;
 namespace DG.Tweening
 {
 	public delegate void TweenCallback();
-	public delegate T DOGetter<out T>();
-	public delegate void DOSetter<in T>(T x);
 
-	public enum Ease { Unset, Linear, InSine, OutSine, InOutSine, InQuad, OutQuad, InOutQuad, InCubic, OutCubic, InOutCubic, InBack, OutBack, InOutBack, InBounce, OutBounce, InOutBounce }
-	public enum RotateMode { Fast, FastBeyond360, WorldAxisAdd, LocalAxisAdd }
+	public enum Ease { Linear, OutQuad, InOutCubic, InBack, OutBounce }
+	public enum RotateMode { LocalAxisAdd }
 
 	public class Tweener
 	{
@@ -45,7 +43,6 @@ namespace DG.Tweening
 		public void Kill(bool complete = false)
 		{
 			if (killed) return;
-			if (complete) { Advance(float.MaxValue); return; }
 			killed = true; running.Remove(this);
 		}
 
@@ -74,24 +71,13 @@ namespace DG.Tweening
 		float Eval(float t)
 		{
 			if (curve != null) return curve.Evaluate(t * curve.keys[curve.length - 1].time);
-			const float s = 1.70158f, s2 = s * 1.525f, hp = (float)Math.PI / 2;
+			const float s = 1.70158f;
 			switch (ease)
 			{
 				case Ease.Linear: return t;
-				case Ease.InSine: return 1 - (float)Math.Cos(t * hp);
-				case Ease.OutSine: return (float)Math.Sin(t * hp);
-				case Ease.InOutSine: return -0.5f * ((float)Math.Cos(Math.PI * t) - 1);
-				case Ease.InQuad: return t * t;
-				case Ease.InOutQuad: return t < 0.5f ? 2 * t * t : 1 - 2 * (1 - t) * (1 - t);
-				case Ease.InCubic: return t * t * t;
-				case Ease.OutCubic: t -= 1; return t * t * t + 1;
 				case Ease.InOutCubic: return t < 0.5f ? 4 * t * t * t : 1 - 4 * (1 - t) * (1 - t) * (1 - t);
 				case Ease.InBack: return t * t * ((s + 1) * t - s);
-				case Ease.OutBack: t -= 1; return t * t * ((s + 1) * t + s) + 1;
-				case Ease.InOutBack: t *= 2; if (t < 1) return 0.5f * t * t * ((s2 + 1) * t - s2); t -= 2; return 0.5f * (t * t * ((s2 + 1) * t + s2) + 2);
-				case Ease.InBounce: return 1 - Bounce(1 - t);
 				case Ease.OutBounce: return Bounce(t);
-				case Ease.InOutBounce: return t < 0.5f ? (1 - Bounce(1 - 2 * t)) / 2 : (1 + Bounce(2 * t - 1)) / 2;
 				default: return 1 - (1 - t) * (1 - t); // OutQuad, DOTween's default
 			}
 		}

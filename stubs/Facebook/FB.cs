@@ -47,9 +47,6 @@ namespace Facebook.Unity
 		public static bool IsInitialized { get; private set; }
 		public static bool IsLoggedIn { get { return AccessToken.CurrentAccessToken != null; } }
 
-		// Dialogs asked for (app requests, app invites); each is answered as cancelled.
-		public static readonly List<string> Dialogs = new List<string>();
-
 		public static void Init(Action onInitComplete)
 		{
 			IsInitialized = true;
@@ -107,9 +104,9 @@ namespace Facebook.Unity
 			}
 		}
 
+		// Dialogs (app requests, app invites) are logged and answered as cancelled.
 		static void Dialog(string what, Action<Result> done)
 		{
-			Dialogs.Add(what);
 			Debug.Log("FB dialog " + what);
 			Later(() => true, () => done(new Result { Cancelled = true, RawResult = "{\"cancelled\":true}" }));
 		}

@@ -12,9 +12,7 @@ namespace Services
 		class ServicesUser
 		{
 			public string Id, First, Last;
-			public long? Score;
 			public HashSet<string> Friends = new HashSet<string>();
-			public string Token { get { return "token-" + Id; } }
 			public string ShortName { get { return First + " " + (Last.Length > 0 ? Last.Substring(0, 1) : "") + "."; } }
 			public object Json() { return new { id = Id, name = First + " " + Last, first_name = First, last_name = Last }; }
 		}
@@ -59,7 +57,7 @@ namespace Services
 		{
 			if (users.Count == 0)
 				return GraphError(190, "No user");
-			return Json(new { access_token = users[0].Token, user_id = users[0].Id });
+			return Json(new { access_token = TokenOf(users[0].Id), user_id = users[0].Id });
 		}
 
 		Answer Graph(string path, Dictionary<string, string> f)
@@ -78,10 +76,10 @@ namespace Services
 				devicePolls[f["code"]] = polls + 1;
 				if (polls == 0 || users.Count == 0)
 					return GraphError(31, "authorization pending");
-				return Json(new { access_token = users[0].Token, expires_in = 5184000 });
+				return Json(new { access_token = TokenOf(users[0].Id), expires_in = 5184000 });
 			}
 			f.TryGetValue("access_token", out string token);
-			var me = users.Find(u => u.Token == token);
+			var me = users.Find(u => TokenOf(u.Id) == token);
 			string[] parts = path.Trim('/').Split('/');
 			if (parts.Length == 2 && parts[1] == "picture")
 			{
@@ -99,16 +97,10 @@ namespace Services
 					return Json(me.Json());
 				case "/me/friends":
 					return Json(new { data = friends.Select(u => u.Json()) });
-				case "/me/scores":
-					if (f.TryGetValue("score", out string score))
-					{
-						me.Score = long.Parse(score);
-						return Json(new { success = true });
-					}
-					return Json(new { data = friends.Append(me).Where(u => u.Score.HasValue).OrderByDescending(u => u.Score)
-						.Select(u => new { user = new { id = u.Id, name = u.First + " " + u.Last }, score = u.Score.Value }) });
+				case "/me/scores": // the game only posts its score
+					return Json(new { success = true });
 			}
-			return Json(new { error = new { message = "Unknown path " + path, type = "GraphMethodException", code = 100, fbtrace_id = "stub" } }, 404);
+			return GraphError(100, "Unknown path " + path);
 		}
 	}
 }

@@ -16,7 +16,7 @@ namespace Services
 	/// <summary>One logged request: Fields holds the query and form fields, a packed "d" unpacked.</summary>
 	public class ServicesRequest
 	{
-		public string Method, Path, Body;
+		public string Path;
 		public Dictionary<string, string> Fields = new Dictionary<string, string>();
 	}
 
@@ -76,7 +76,7 @@ namespace Services
 
 		void Handle(HttpListenerContext ctx)
 		{
-			var r = new ServicesRequest { Method = ctx.Request.HttpMethod, Path = ctx.Request.Url.AbsolutePath };
+			var r = new ServicesRequest { Path = ctx.Request.Url.AbsolutePath };
 			Answer a;
 			try
 			{
@@ -91,8 +91,8 @@ namespace Services
 					string b64 = d.Replace(' ', '+');
 					if (IsAnalytics(r.Path))
 						b64 = Rot13(b64);
-					r.Body = Encoding.UTF8.GetString(Convert.FromBase64String(b64));
-					using (var doc = JsonDocument.Parse(r.Body))
+					string json = Encoding.UTF8.GetString(Convert.FromBase64String(b64));
+					using (var doc = JsonDocument.Parse(json))
 						foreach (var p in doc.RootElement.EnumerateObject())
 							r.Fields[p.Name] = p.Value.ValueKind == JsonValueKind.String ? p.Value.GetString() : p.Value.GetRawText();
 				}
@@ -100,7 +100,6 @@ namespace Services
 				{
 					foreach (var kv in form)
 						r.Fields[kv.Key] = kv.Value;
-					r.Body = form.Count > 0 ? JsonSerializer.Serialize(form) : body;
 				}
 				string auth = ctx.Request.Headers["Authorization"];
 				if (auth != null && auth.StartsWith("Bearer "))

@@ -1,12 +1,12 @@
 // Stand-in for Unity's player loop, with the host API that the example program and the tests drive.
 //
 // Host API (namespace UnityEngine):
-//   EngineHost.PersistentDataPath, TemporaryCachePath   folders, set before the first scene
-//   EngineHost.Hosts["server.example"] = "http://127.0.0.1:5123"   WWW rewrites those hosts to a local base
+//   EngineHost.PersistentDataPath   the save folder, set before the first scene
+//   EngineHost.Hosts["server.example"] = the services stand-in's base URL   WWW sends those hosts there
 //   EngineHost.RegisterScene(name, build); EngineHost.LoadScene(name)   scenes are builder callbacks;
 //       loading destroys the roots not marked DontDestroyOnLoad, then runs the builder
 //   EngineHost.Frame()       one frame of 1/60 s: pending WWW finished (waits up to 10 s), scene loads,
-//       Start, FixedUpdate, Update, coroutines, Invoke, OnFrame, LateUpdate, OnPostRender, OnBecameVisible, Destroy
+//       Start, FixedUpdate, Update, coroutines, Invoke, OnFrame, OnPostRender, OnBecameVisible, Destroy
 //   EngineHost.Run(seconds)  frames for that simulated time
 //   EngineHost.OnFrame       per-frame hook for other stand-ins (DOTween advances its tweens there)
 //   EngineHost.Log           Debug.Log sink (default Console.Out)
@@ -15,8 +15,7 @@
 //   EngineHost.Reset()       destroys everything, clears the engine's state, clock to 0 (registered
 //       scenes, Hosts, paths, Log and OnFrame are kept)
 //   EngineHost.AllObjects()  the live GameObjects
-//   Input.SetMouseButtonUp(b), SetMouseButtonDown(b), SetKeyDown(key): true for the next frame only;
-//   Input.SetMouseButton(b, held); Input.mousePosition is settable.
+//   Input.SetMouseButtonUp(b), SetKeyDown(key): true for the next frame only
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -27,7 +26,7 @@ namespace UnityEngine
 {
 	public static class EngineHost
 	{
-		public static string PersistentDataPath = "save", TemporaryCachePath = "cache";
+		public static string PersistentDataPath = "save";
 		public static Dictionary<string, string> Hosts = new Dictionary<string, string>();
 		public static event Action OnFrame;
 		public static Action<string> Log = s => Console.Out.WriteLine(s);
@@ -68,7 +67,7 @@ namespace UnityEngine
 		static float fixedAcc;
 		static readonly Dictionary<(Type, string, bool), MethodInfo> methods = new Dictionary<(Type, string, bool), MethodInfo>();
 
-		internal sealed class InvokeItem { internal MonoBehaviour owner; internal string method; internal float due, repeat; internal int frame; }
+		internal sealed class InvokeItem { internal MonoBehaviour owner; internal string method; internal float due; internal int frame; }
 
 		// ---- messages ----
 		static MethodInfo Find(Type t, string name, bool withArg)
@@ -96,10 +95,10 @@ namespace UnityEngine
 			if (r is IEnumerator e && !mb.destroyed && mb.gameObject.activeInHierarchy) StartCoroutine(mb, e, null);
 			return true;
 		}
-		internal static object CallForResult(MonoBehaviour mb, string name, object value)
+		internal static object CallForResult(MonoBehaviour mb, string name)
 		{
-			MethodInfo m = value != null ? Find(mb.GetType(), name, true) : Find(mb.GetType(), name, false);
-			return m == null ? null : Invoke(mb, m, value != null ? new[] { value } : null);
+			MethodInfo m = Find(mb.GetType(), name, false);
+			return m == null ? null : Invoke(mb, m, null);
 		}
 		static object Invoke(object target, MethodInfo m, object[] args)
 		{
@@ -139,7 +138,7 @@ namespace UnityEngine
 			if (routine == null) return null;
 			if (mb.destroyed || !mb.gameObject.activeInHierarchy)
 			{
-				Debug.LogError("Coroutine couldn't be started because the the game object '" + mb.name + "' is inactive!");
+				Debug.LogError("StartCoroutine: " + mb.name + " is inactive");
 				return null;
 			}
 			Coroutine c = new Coroutine(mb, routine, name);
@@ -197,9 +196,9 @@ namespace UnityEngine
 		}
 
 		// ---- Invoke ----
-		internal static void AddInvoke(MonoBehaviour mb, string method, float time, float repeat)
+		internal static void AddInvoke(MonoBehaviour mb, string method, float time)
 		{
-			invokes.Add(new InvokeItem { owner = mb, method = method, due = Time.time + time, repeat = repeat, frame = frame });
+			invokes.Add(new InvokeItem { owner = mb, method = method, due = Time.time + time, frame = frame });
 		}
 		static void RunInvokes()
 		{
@@ -207,7 +206,7 @@ namespace UnityEngine
 			{
 				if (!invokes.Contains(i) || i.due > Time.time || i.frame >= frame) continue;
 				if (i.owner.destroyed) { invokes.Remove(i); continue; }
-				if (i.repeat > 0) i.due += i.repeat; else invokes.Remove(i);
+				invokes.Remove(i);
 				Call(i.owner, i.method, null, false);
 			}
 		}
@@ -239,7 +238,7 @@ namespace UnityEngine
 					foreach (Component c in x.components) Forget(c);
 				}
 			}
-			else if (o is Transform) Debug.LogError("Destroying the transform component is not permitted.");
+			else if (o is Transform) Debug.LogError("Destroy: a Transform goes only with its object");
 			else if (o is Component c)
 			{
 				if (c is MonoBehaviour mb)
@@ -273,7 +272,7 @@ namespace UnityEngine
 		{
 			if (!scenes.TryGetValue(name, out Action build))
 			{
-				Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings");
+				Debug.LogError("LoadScene: no scene " + name);
 				return;
 			}
 			foreach (GameObject g in objects.ToArray())
@@ -302,7 +301,6 @@ namespace UnityEngine
 			}
 			foreach (KeyValuePair<string, AsyncOperation> l in sceneLoads.ToArray())
 			{
-				if (!l.Value.allowSceneActivation) { l.Value.progress = 0.9f; continue; }
 				sceneLoads.Remove(l);
 				LoadScene(l.Key);
 				l.Value.progress = 1f;
@@ -312,7 +310,7 @@ namespace UnityEngine
 			foreach (MonoBehaviour mb in behaviours.ToArray())
 				if (!mb.destroyed && !mb.started && mb.onEnabled && !mb.doomed && !mb.gameObject.doomed) { mb.started = true; Message(mb, "Start"); }
 			fixedAcc += Time.deltaTime;
-			while (fixedAcc >= Time.fixedDeltaTime && Time.fixedDeltaTime > 0)
+			while (fixedAcc >= Time.fixedDeltaTime)
 			{
 				fixedAcc -= Time.fixedDeltaTime;
 				Each("FixedUpdate");
@@ -321,7 +319,6 @@ namespace UnityEngine
 			StepCoroutines();
 			RunInvokes();
 			onFrame?.Invoke();
-			Each("LateUpdate");
 			// The frame is drawn: OnPostRender for the scripts beside a camera.
 			foreach (MonoBehaviour mb in behaviours.ToArray())
 				if (!mb.destroyed && mb.started && mb.onEnabled && mb.GetComponent<Camera>() && Find(mb.GetType(), "OnPostRender", false) != null) Message(mb, "OnPostRender");
@@ -359,58 +356,41 @@ namespace UnityEngine
 
 	public static class Time
 	{
-		static double t, ut;
+		static double t;
 		public static float time => (float)t;
 		public static float deltaTime { get; private set; }
-		public static float unscaledDeltaTime { get; private set; }
-		public static float realtimeSinceStartup => (float)ut;
-		public static float timeScale { get; set; } = 1f;
-		public static float fixedDeltaTime { get; set; } = 0.02f;
+		public static float realtimeSinceStartup => (float)t;   // no time scale: the same clock
+		public static float fixedDeltaTime => 0.02f;
 		public static int frameCount => Engine.frame;
-		internal static void Advance(double dt)
-		{
-			unscaledDeltaTime = (float)dt;
-			deltaTime = (float)(dt * timeScale);
-			t += dt * timeScale;
-			ut += dt;
-		}
-		internal static void ResetClock() { t = ut = 0; deltaTime = unscaledDeltaTime = 0; timeScale = 1f; fixedDeltaTime = 0.02f; }
+		internal static void Advance(double dt) { deltaTime = (float)dt; t += dt; }
+		internal static void ResetClock() { t = 0; deltaTime = 0; }
 	}
 
 	public static class Input
 	{
-		static readonly HashSet<int> up = new HashSet<int>(), down = new HashSet<int>(), held = new HashSet<int>(), nextUp = new HashSet<int>(), nextDown = new HashSet<int>();
+		static readonly HashSet<int> up = new HashSet<int>(), nextUp = new HashSet<int>();
 		static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>(), nextKeys = new HashSet<KeyCode>();
-		public static Vector3 mousePosition { get; set; }
 
 		public static void SetMouseButtonUp(int button) => nextUp.Add(button);
-		public static void SetMouseButtonDown(int button) => nextDown.Add(button);
-		public static void SetMouseButton(int button, bool pressed) { if (pressed) held.Add(button); else held.Remove(button); }
 		public static void SetKeyDown(KeyCode key) => nextKeys.Add(key);
 
 		public static bool GetMouseButtonUp(int button) => up.Contains(button);
-		public static bool GetMouseButtonDown(int button) => down.Contains(button);
-		public static bool GetMouseButton(int button) => held.Contains(button);
 		public static bool GetKeyDown(KeyCode key) => keys.Contains(key);
 
 		internal static void BeginFrame()
 		{
-			up.UnionWith(nextUp); down.UnionWith(nextDown); keys.UnionWith(nextKeys);
-			held.UnionWith(nextDown); held.ExceptWith(nextUp);
-			nextUp.Clear(); nextDown.Clear(); nextKeys.Clear();
+			up.UnionWith(nextUp); keys.UnionWith(nextKeys);
+			nextUp.Clear(); nextKeys.Clear();
 		}
-		internal static void EndFrame() { up.Clear(); down.Clear(); keys.Clear(); }
-		internal static void Clear() { EndFrame(); held.Clear(); nextUp.Clear(); nextDown.Clear(); nextKeys.Clear(); mousePosition = Vector3.zero; }
+		internal static void EndFrame() { up.Clear(); keys.Clear(); }
+		internal static void Clear() { EndFrame(); nextUp.Clear(); nextKeys.Clear(); }
 	}
 
 	public static class Debug
 	{
 		public static void Log(object message) => EngineHost.Log?.Invoke(message?.ToString() ?? "Null");
-		public static void Log(object message, Object context) => Log(message);
 		public static void LogWarning(object message) => Log("Warning: " + message);
-		public static void LogWarning(object message, Object context) => LogWarning(message);
 		public static void LogError(object message) => Log("Error: " + message);
-		public static void LogError(object message, Object context) => LogError(message);
 		public static void LogException(Exception exception) => Log("Exception: " + exception);
 	}
 }

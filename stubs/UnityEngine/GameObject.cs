@@ -1,4 +1,4 @@
-// Stand-in for Unity's GameObject: components, active state, messages by name, lookup by name.
+// Stand-in for Unity's GameObject: components, active state, messages by name.
 using System;
 using System.Collections.Generic;
 
@@ -54,17 +54,6 @@ namespace UnityEngine
 			foreach (Component c in components) if (c is T t) return t;
 			return default;
 		}
-		public Component GetComponent(Type type)
-		{
-			foreach (Component c in components) if (type.IsInstanceOfType(c)) return c;
-			return null;
-		}
-		public T[] GetComponents<T>()
-		{
-			List<T> r = new List<T>();
-			foreach (Component c in components) if (c is T t) r.Add(t);
-			return r.ToArray();
-		}
 		public T GetComponentInChildren<T>(bool includeInactive = false)
 		{
 			T[] all = GetComponentsInChildren<T>(includeInactive);
@@ -82,15 +71,6 @@ namespace UnityEngine
 			foreach (Component c in g.components) if (c is T t) r.Add(t);
 			foreach (Transform ch in g.tr.children) Collect(ch.gameObject, r, includeInactive);
 		}
-		public T GetComponentInParent<T>()
-		{
-			for (Transform t = tr; t != null; t = t.parent)
-			{
-				T c = t.gameObject.GetComponent<T>();
-				if (c != null) return c;
-			}
-			return default;
-		}
 
 		// Messages: every script on the object whose method of that name (public or not) takes
 		// no argument or one; a method returning IEnumerator is started as a coroutine.
@@ -98,16 +78,14 @@ namespace UnityEngine
 		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
 		{
 			if (!Deliver(methodName, value) && options == SendMessageOptions.RequireReceiver && activeInHierarchy)
-				Debug.LogError("SendMessage " + methodName + " has no receiver!");
+				Debug.LogError("SendMessage: no script has " + methodName);
 		}
-		public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
 		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
 		{
 			bool any = false;
 			for (Transform t = tr; t != null; t = t.parent) any |= t.gameObject.Deliver(methodName, value);
-			if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + methodName + " has no receiver!");
+			if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage: no script has " + methodName);
 		}
-		public void SendMessageUpwards(string methodName, SendMessageOptions options) => SendMessageUpwards(methodName, null, options);
 		bool Deliver(string methodName, object value)
 		{
 			if (destroyed || !activeInHierarchy) return false;
@@ -115,23 +93,6 @@ namespace UnityEngine
 			foreach (Component c in components.ToArray())
 				if (c is MonoBehaviour mb && !mb.destroyed && Engine.Call(mb, methodName, value, true)) any = true;
 			return any;
-		}
-
-		public static GameObject Find(string name)
-		{
-			if (name.Contains("/"))
-			{
-				string[] parts = name.TrimStart('/').Split(new[] { '/' }, 2);
-				foreach (GameObject g in Engine.objects)
-					if (g.activeInHierarchy && g.tr.parent == null && g.name == parts[0])
-					{
-						Transform t = g.tr.Find(parts[1]);
-						if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
-					}
-				return null;
-			}
-			foreach (GameObject g in Engine.objects) if (g.activeInHierarchy && g.name == name) return g;
-			return null;
 		}
 	}
 }

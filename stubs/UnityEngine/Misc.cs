@@ -15,18 +15,17 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
 
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, WebGLPlayer = 17, WSAPlayerX86 = 18, WSAPlayerX64 = 19, WSAPlayerARM = 20, TizenPlayer = 23, PSP2 = 24, PS4 = 25, XboxOne = 27 }
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
-	public enum SystemLanguage { English = 10, Turkish = 37, Unknown = 42 }
-	public enum ScreenOrientation { Unknown = 0, Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, Landscape = 3, LandscapeRight = 4, AutoRotation = 5 }
-	public enum KeyCode { None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32 }
+	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer, WebGLPlayer, WSAPlayerX86, WSAPlayerX64, WSAPlayerARM, TizenPlayer, PSP2, PS4, XboxOne }
+	public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
+	public enum SystemLanguage { English }
+	public enum ScreenOrientation { Portrait, PortraitUpsideDown, Landscape, LandscapeRight, AutoRotation }
+	public enum KeyCode { Escape }
 
 	public static class Application
 	{
 		public static RuntimePlatform platform => RuntimePlatform.Android;
 		public static bool isEditor => false;
 		public static string persistentDataPath => EngineHost.PersistentDataPath;
-		public static string temporaryCachePath => EngineHost.TemporaryCachePath;
 		public static NetworkReachability internetReachability => EngineHost.Reachability;
 		public static SystemLanguage systemLanguage => SystemLanguage.English;
 		public static void OpenURL(string url) { EngineHost.OpenedURLs.Add(url); Debug.Log("Application.OpenURL: " + url); }
@@ -52,8 +51,8 @@ namespace UnityEngine
 
 	public struct LayerMask
 	{
-		static readonly List<string> names = new List<string> { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
-		public static int NameToLayer(string name) => names.IndexOf(name);
+		// The scene has one named layer, "UI" (layer 1); other names give -1.
+		public static int NameToLayer(string name) => name == "UI" ? 1 : -1;
 	}
 
 	// Kept as JSON in persistentDataPath/PlayerPrefs.json; every change is written through.
@@ -84,9 +83,6 @@ namespace UnityEngine
 		public static int GetInt(string key, int defaultValue = 0) => S.ints.TryGetValue(key, out int v) ? v : defaultValue;
 		public static float GetFloat(string key, float defaultValue = 0f) => S.floats.TryGetValue(key, out float v) ? v : defaultValue;
 		public static string GetString(string key, string defaultValue = "") => S.strings.TryGetValue(key, out string v) ? v : defaultValue;
-		public static bool HasKey(string key) => S.ints.ContainsKey(key) || S.floats.ContainsKey(key) || S.strings.ContainsKey(key);
-		public static void DeleteKey(string key) { Remove(key); Save(); }
-		public static void DeleteAll() { store = new Store(); loadedFrom = FilePath; Save(); }
 		public static void Save()
 		{
 			Directory.CreateDirectory(EngineHost.PersistentDataPath);
@@ -130,34 +126,23 @@ namespace UnityEngine
 		public float length { get; set; } = 1f;
 	}
 
+	// Only made by EaseInOut: two keys, smoothstep between them, flat outside.
 	public class AnimationCurve
 	{
-		public Keyframe[] keys { get; set; }
-		public int length => keys == null ? 0 : keys.Length;
-		public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
-		// Cubic Hermite between keys, with the keys' tangents.
+		public Keyframe[] keys { get; private set; }
+		public int length => keys.Length;
 		public float Evaluate(float t)
 		{
-			if (keys == null || keys.Length == 0) return 0f;
-			if (t <= keys[0].time) return keys[0].value;
-			for (int i = 1; i < keys.Length; i++)
-				if (t <= keys[i].time)
-				{
-					Keyframe a = keys[i - 1], b = keys[i];
-					float dt = b.time - a.time;
-					if (dt <= 0) return b.value;
-					float s = (t - a.time) / dt, s2 = s * s, s3 = s2 * s;
-					return (2 * s3 - 3 * s2 + 1) * a.value + (s3 - 2 * s2 + s) * dt * a.outTangent + (-2 * s3 + 3 * s2) * b.value + (s3 - s2) * dt * b.inTangent;
-				}
-			return keys[keys.Length - 1].value;
+			Keyframe a = keys[0], b = keys[1];
+			float s = Mathf.Clamp01((t - a.time) / (b.time - a.time));
+			return a.value + (b.value - a.value) * s * s * (3 - 2 * s);
 		}
-		public static AnimationCurve EaseInOut(float t0, float v0, float t1, float v1) => new AnimationCurve(new Keyframe(t0, v0), new Keyframe(t1, v1));
+		public static AnimationCurve EaseInOut(float t0, float v0, float t1, float v1) => new AnimationCurve { keys = new[] { new Keyframe(t0, v0), new Keyframe(t1, v1) } };
 	}
 	public struct Keyframe
 	{
-		public float time, value, inTangent, outTangent;
-		public Keyframe(float time, float value) : this(time, value, 0, 0) { }
-		public Keyframe(float time, float value, float inTangent, float outTangent) { this.time = time; this.value = value; this.inTangent = inTangent; this.outTangent = outTangent; }
+		public float time, value;
+		public Keyframe(float time, float value) { this.time = time; this.value = value; }
 	}
 
 	// ---- what draws or plays: plain stand-ins ----
@@ -231,25 +216,17 @@ namespace UnityEngine
 		public bool isPlaying => playing && (loop || Time.time < endsAt);
 		public void Play() { playing = true; endsAt = Time.time + (clip != null ? clip.length / Math.Max(0.01f, Math.Abs(pitch)) : 0f); }
 		public void Stop() { playing = false; }
-		public void Pause() { playing = false; }
 	}
 
 	public class Animation : Behaviour
 	{
 		public string playing { get; private set; }
-		public bool isPlaying => playing != null;
-		public bool Play() { playing = "default"; return true; }
 		public bool Play(string animation) { playing = animation; return true; }
 		public void Stop() { playing = null; }
 		public void Stop(string animation) { if (playing == animation) playing = null; }
 	}
 
-	public class ParticleSystem : Component
-	{
-		public bool isPlaying { get; private set; }
-		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
-	}
+	public class ParticleSystem : Component { }
 
 	public class Mesh : Object { public Vector2[] uv { get; set; } = new Vector2[0]; }
 	public class MeshFilter : Component { public Mesh mesh { get; set; } = new Mesh(); }

@@ -9,15 +9,12 @@ namespace UnityEngine
 {
 	public class Object
 	{
-		static int nextId;
-		readonly int id = ++nextId;
 		internal bool destroyed, doomed;   // doomed: Destroy was called, the object goes at the end of the frame
 		string objName = "";
 
 		public virtual string name { get => objName; set => objName = value; }
-		public int GetInstanceID() => id;
 		public override string ToString() => name + " (" + GetType().FullName + ")";
-		public override int GetHashCode() => id;
+		public override int GetHashCode() => base.GetHashCode();
 		public override bool Equals(object other)
 		{
 			if (other != null && !(other is Object)) return false;
@@ -37,15 +34,11 @@ namespace UnityEngine
 		public static bool operator !=(Object a, Object b) => !Same(a, b);
 		public static implicit operator bool(Object o) => (object)o != null && !o.destroyed;
 
-		public static T Instantiate<T>(T original) where T : Object => Cloner.Clone(original, null, false, null, null);
-		public static T Instantiate<T>(T original, Transform parent) where T : Object => Cloner.Clone(original, parent, false, null, null);
-		public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => Cloner.Clone(original, parent, worldPositionStays, null, null);
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => Cloner.Clone(original, null, true, position, rotation);
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => Cloner.Clone(original, parent, true, position, rotation);
+		public static T Instantiate<T>(T original) where T : Object => Cloner.Clone(original, null, null);
+		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => Cloner.Clone(original, position, rotation);
 
 		public static void Destroy(Object obj) => Destroy(obj, 0f);
 		public static void Destroy(Object obj, float t) { if (obj) Engine.ScheduleDestroy(obj, t); }
-		public static void DestroyObject(Object obj, float t = 0f) => Destroy(obj, t);
 		public static void DontDestroyOnLoad(Object target)
 		{
 			GameObject g = target as GameObject ?? (target as Component)?.gameObject;
@@ -61,15 +54,10 @@ namespace UnityEngine
 		public override string name { get => go != null ? go.name : base.name; set { if (go != null) go.name = value; } }
 
 		public T GetComponent<T>() => go.GetComponent<T>();
-		public Component GetComponent(Type type) => go.GetComponent(type);
-		public T[] GetComponents<T>() => go.GetComponents<T>();
 		public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
-		public T GetComponentInParent<T>() => go.GetComponentInParent<T>();
 		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => go.SendMessage(methodName, value, options);
-		public void SendMessage(string methodName, SendMessageOptions options) => go.SendMessage(methodName, null, options);
 		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => go.SendMessageUpwards(methodName, value, options);
-		public void SendMessageUpwards(string methodName, SendMessageOptions options) => go.SendMessageUpwards(methodName, null, options);
 	}
 
 	public class Behaviour : Component
@@ -91,29 +79,18 @@ namespace UnityEngine
 	// reflection; references into the copied tree point at the copy, others are kept.
 	static class Cloner
 	{
-		internal static T Clone<T>(T original, Transform parent, bool worldStays, Vector3? pos, Quaternion? rot) where T : Object
+		internal static T Clone<T>(T original, Vector3? pos, Quaternion? rot) where T : Object
 		{
-			if (!original) throw new ArgumentException("The Object you want to instantiate is null.");
-			GameObject srcRoot = original as GameObject ?? (original as Component)?.gameObject;
-			if (srcRoot == null) return (T)CopyPlain(original);
+			if (!original) throw new ArgumentException("Instantiate: original is null");
+			GameObject srcRoot = original as GameObject ?? (original as Component).gameObject;
 
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
 			GameObject copy = CopyTree(srcRoot, map);
 			copy.name = srcRoot.name + "(Clone)";
 			Transform ct = copy.transform, st = srcRoot.transform;
 			ct.localScale = st.localScale;
-			if (parent != null)
-			{
-				ct.SetParentSilent(parent);
-				if (pos.HasValue) { ct.position = pos.Value; ct.rotation = rot.Value; }
-				else if (worldStays) { ct.position = st.position; ct.rotation = st.rotation; }
-				else { ct.localPosition = st.localPosition; ct.localRotation = st.localRotation; }
-			}
-			else
-			{
-				ct.localPosition = pos ?? st.position;
-				ct.localRotation = rot ?? st.rotation;
-			}
+			ct.localPosition = pos ?? st.position;
+			ct.localRotation = rot ?? st.rotation;
 			foreach (KeyValuePair<Object, Object> kv in map)
 				if (kv.Key is Component sc && !(kv.Key is Transform)) CopyFields(sc, (Component)kv.Value, map);
 			Engine.RefreshTree(copy);
@@ -145,26 +122,12 @@ namespace UnityEngine
 			return g;
 		}
 
-		static Object CopyPlain(Object o)
-		{
-			Object n = (Object)Activator.CreateInstance(o.GetType(), true);
-			CopyFieldsOf(o.GetType(), typeof(Object), o, n, null, true);
-			n.name = o.name + "(Clone)";
-			return n;
-		}
-
 		static void CopyFields(Component src, Component dst, Dictionary<Object, Object> map)
 		{
 			// The stand-ins' own components keep their state in private fields: copy them all.
 			// Game scripts: public and [SerializeField] fields, as Unity serializes them.
 			bool all = src.GetType().Assembly == typeof(Object).Assembly;
-			CopyFieldsOf(src.GetType(), typeof(Component), src, dst, map, all);
-			if (src is Behaviour b) ((Behaviour)dst).enabled = b.enabled;
-		}
-
-		static void CopyFieldsOf(Type t, Type stop, object src, object dst, Dictionary<Object, Object> map, bool all)
-		{
-			for (; t != null && t != stop && t != typeof(Behaviour) && t != typeof(MonoBehaviour); t = t.BaseType)
+			for (Type t = src.GetType(); t != typeof(Component) && t != typeof(Behaviour) && t != typeof(MonoBehaviour); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
 					if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute)) || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
@@ -172,6 +135,7 @@ namespace UnityEngine
 					if (!all && !Serializable(f.FieldType)) continue;
 					f.SetValue(dst, CopyValue(f.GetValue(src), map));
 				}
+			if (src is Behaviour b) ((Behaviour)dst).enabled = b.enabled;
 		}
 
 		static bool Serializable(Type t)
@@ -185,7 +149,7 @@ namespace UnityEngine
 		static object CopyValue(object v, Dictionary<Object, Object> map)
 		{
 			if (v == null) return null;
-			if (v is Object o) return map != null && map.TryGetValue(o, out Object m) ? m : o;
+			if (v is Object o) return map.TryGetValue(o, out Object m) ? m : o;
 			Type t = v.GetType();
 			if (v is Array a)
 			{

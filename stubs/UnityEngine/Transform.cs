@@ -1,12 +1,11 @@
 // Stand-in for Unity's Transform: parent and children, local and world position, rotation and scale.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum Space { World, Self }
+	public enum Space { World }
 
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		internal readonly List<Transform> children = new List<Transform>();
 		Transform parentT;
@@ -38,7 +37,6 @@ namespace UnityEngine
 			Vector3 r = lpos + lrot * Vector3.Scale(lscale, p);
 			return parentT == null ? r : parentT.TransformPoint(r);
 		}
-		public Vector3 TransformPoint(float x, float y, float z) => TransformPoint(new Vector3(x, y, z));
 		public Vector3 InverseTransformPoint(Vector3 p)
 		{
 			if (parentT != null) p = parentT.InverseTransformPoint(p);
@@ -47,36 +45,26 @@ namespace UnityEngine
 		}
 		static float Div(float a, float b) => b == 0 ? 0 : a / b;
 
-		public void Translate(Vector3 d, Space relativeTo = Space.Self) => position += relativeTo == Space.Self ? rotation * d : d;
-		public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
-		public void Rotate(Vector3 euler, Space relativeTo = Space.Self)
-		{
-			Quaternion q = Quaternion.Euler(euler);
-			if (relativeTo == Space.Self) lrot = lrot * q;
-			else rotation = q * rotation;
-		}
-		public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
+		public void Translate(Vector3 d, Space relativeTo) => position += d;   // called with Space.World only
+		public void Rotate(Vector3 euler) => lrot = lrot * Quaternion.Euler(euler);   // about the own axes
 
-		public Transform parent { get => parentT; set => SetParent(value, true); }
+		public Transform parent { get => parentT; set => SetParent(value); }
 		public Transform root { get { Transform t = this; while (t.parentT != null) t = t.parentT; return t; } }
 		public int childCount => children.Count;
 		public Transform GetChild(int index) => children[index];
 		public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.parentT) if (t == p) return true; return false; }
 
-		public void SetParent(Transform p) => SetParent(p, true);
-		public void SetParent(Transform p, bool worldPositionStays)
+		// The world position, rotation and scale stay.
+		public void SetParent(Transform p)
 		{
 			if (p == parentT) return;
 			Vector3 wp = position, ws = lossyScale;
 			Quaternion wr = rotation;
 			SetParentSilent(p);
-			if (worldPositionStays)
-			{
-				position = wp;
-				rotation = wr;
-				Vector3 ps = p == null ? Vector3.one : p.lossyScale;
-				lscale = new Vector3(Div(ws.x, ps.x), Div(ws.y, ps.y), Div(ws.z, ps.z));
-			}
+			position = wp;
+			rotation = wr;
+			Vector3 ps = p == null ? Vector3.one : p.lossyScale;
+			lscale = new Vector3(Div(ws.x, ps.x), Div(ws.y, ps.y), Div(ws.z, ps.z));
 			Engine.RefreshTree(gameObject);
 		}
 		internal void SetParentSilent(Transform p)
@@ -100,7 +88,5 @@ namespace UnityEngine
 			}
 			return t;
 		}
-
-		public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
 	}
 }

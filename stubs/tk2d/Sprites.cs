@@ -1,14 +1,13 @@
-// Stand-in for 2D Toolkit (tk2d) sprites: a sprite keeps its colour and the name of the sprite it shows.
+// Stand-in for 2D Toolkit (tk2d) sprites: a sprite keeps its colour; nothing is drawn, so SetSprite does nothing.
 using UnityEngine;
 
 public abstract class tk2dBaseSprite : MonoBehaviour
 {
-	public enum Anchor { LowerLeft, LowerCenter, LowerRight, MiddleLeft, MiddleCenter, MiddleRight, UpperLeft, UpperCenter, UpperRight }
+	public enum Anchor { UpperLeft }
 
 	public Color color = Color.white;
-	public string spriteName { get; private set; }
 
-	public void SetSprite(string name) { spriteName = name; }
+	public void SetSprite(string name) { }
 }
 
 public class tk2dSprite : tk2dBaseSprite { }
@@ -23,7 +22,7 @@ public class tk2dCamera : MonoBehaviour
 
 public class tk2dCameraAnchor : MonoBehaviour
 {
-	public tk2dBaseSprite.Anchor AnchorPoint = tk2dBaseSprite.Anchor.UpperLeft;
+	public tk2dBaseSprite.Anchor AnchorPoint;
 	public Vector2 AnchorOffsetPixels;
 
 	public void ForceUpdateTransform() { }
