@@ -1,8 +1,5 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
-using System.Net.Http;
-using System.Text;
 using UnityEngine;
 using Xunit;
 
@@ -53,8 +50,7 @@ public class OnlineTests
 		{
 			Login(g);
 			// Another player has solved level 2 already.
-			string d = Convert.ToBase64String(Encoding.UTF8.GetBytes("{\"LangID\":\"EN\",\"CateID\":\"1\",\"LevelID\":\"2\"}"));
-			new HttpClient().PostAsync(g.Server.BaseUrl + "/pga/wps", new FormUrlEncodedContent(new Dictionary<string, string> { { "d", d } })).Wait();
+			PWS.inst.WPLevelSolved("EN", 1, 2, null, null);
 			g.Do("send PGSceneManager PlayGame");
 			g.Do("wait 1");
 			g.Do("drag 3 0 1 2");
