@@ -107,7 +107,8 @@ public class PGSceneManager : MonoBehaviour
 	{
 		int p = PGSession.inst.AktifPackID;
 		int l = PGSession.inst.AktifLevelID;
-		if (p >= PGLevelDB.inst.LastPackID && l > PGLevelDB.inst.getLastLevelPack(p))
+		// The same test that makes the main menu read COMPLETED.
+		if (p == PGLevelDB.inst.LastPackID && l > PGLevelDB.inst.LastLevelID)
 			PGWindow_GameCompleted.inst.Open();
 		else
 			StartGame(p, l, false, false);
