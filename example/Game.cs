@@ -22,7 +22,7 @@ public class Game : IDisposable
 	{
 		Game g = new Game();
 		EngineHost.Reset();
-		Facebook.Unity.FB.LogOut();
+		Facebook.Unity.FB.Unload();
 		EngineHost.Log = line => g.output.AppendLine(line);
 		string save = Path.GetFullPath(saveFolder);
 		EngineHost.PersistentDataPath = save;

@@ -218,7 +218,7 @@ public class FBSmartTV: MonoBehaviour {
         }, (string err) =>
         {
             if (OnError != null)
-                OnError(ParseGraphError(err));
+                OnError(ParseGraphError(Json.Serialize(((Dictionary<string, object>)Json.Deserialize(err))["error"])));
         });
     }
 
@@ -249,7 +249,7 @@ public class FBSmartTV: MonoBehaviour {
         }, (string err) =>
         {
             if (OnError != null)
-                OnError(ParseGraphError(err));
+                OnError(ParseGraphError(Json.Serialize(((Dictionary<string, object>)Json.Deserialize(err))["error"])));
         });
     }
 

@@ -44,6 +44,32 @@ public class OnlineTests
 	}
 
 	[Fact]
+	public void LoginSurvivesARestartUntilLogout()
+	{
+		string save = Play.NewSave();
+		using (Game g = Play.Start(save))
+			Login(g);
+		using (Game g = Game.Start(save))
+		{
+			g.Server.SetProgress("1001", "EN", 500, 2, 3);
+			Assert.Contains("OneSignal.SendTag FBID=1001", g.Do("wait 5"));
+			g.Do("send PGWindow_Settings Open");
+			string screen = g.Do("wait 1") + g.Do("screen");
+			Assert.Contains("sFacebook: Log out", screen);
+			Assert.Contains("tmProgress: Level: 3 - (3x3)", screen);
+			g.Do("send PGWindow_Settings Close");
+			g.Do("send PGWindow_Leaderboard Open");
+			Assert.Contains("Friends/Content/LeaderboardRow(Clone)/tmName#1: Bora Y.\n", g.Do("wait 3") + g.Do("screen"));
+			g.Do("send PGFBManager LogoutFB");
+		}
+		using (Game g = Play.Start(save))
+		{
+			g.Do("send PGWindow_Settings Open");
+			Assert.Contains("sFacebook: Log in", g.Do("wait 1") + g.Do("screen"));
+		}
+	}
+
+	[Fact]
 	public void SolvedLevelIsReportedAndSyncedAndCountsComeBack()
 	{
 		using (Game g = Play.Start())
@@ -150,11 +176,15 @@ public class OnlineTests
 			Assert.Equal(new[] { "1002", "1003" }, PGFBManager.inst.FriendList.Select(f => f.FBID).OrderBy(s => s));
 			Assert.True(PGFBManager.inst.FriendListFetched);
 
+			string log = "";
 			foreach (int score in new[] { 42, 30, 50 })
+			{
 				PGFBManager.inst.PublishScore(score);
-			string log = g.Do("wait 1");
+				log += g.Do("wait 1");
+			}
 			Assert.Equal(new[] { "42001", "50001" }, g.Server.Requests.Where(r => r.Path == "/me/scores").Select(r => r.Fields["score"]).OrderBy(s => s));
 			Assert.Contains("New High Score published. 50001", log);
+			Assert.Equal(50001, g.Server.GraphScoreOf("1001"));
 		}
 	}
 
@@ -186,6 +216,21 @@ public class OnlineTests
 		}
 		using (Game g = Play.Start(save))
 			Assert.Equal(g.Server.TokenOf("1001"), new GameObject("FBSmartTV").AddComponent<FBSmartTV>().AccessToken);
+	}
+
+	[Fact]
+	public void SmartTVGraphErrorsReachOnErrorWithTheirMessageAndCode()
+	{
+		using (Game g = Play.Start())
+		{
+			FBSmartTV tv = new GameObject("FBSmartTV").AddComponent<FBSmartTV>();
+			var errors = new System.Collections.Generic.List<GraphApiError>();
+			tv.GetUserInfo(null, errors.Add);
+			tv.GetFriendList(null, errors.Add);
+			g.Do("wait 1");
+			Assert.Equal(2, errors.Count);
+			Assert.All(errors, e => Assert.Equal("190 Invalid OAuth access token.", e.code + " " + e.message));
+		}
 	}
 
 	[Fact]

@@ -1,9 +1,13 @@
 // Stand-in for the Facebook SDK for Unity (Facebook.Unity): sign-in gives the local test user of the
 // Graph API stand-in (POST /stub/login); FB.API sends its query there over HTTP (UnityEngine.WWW,
 // whose host mapping points graph.facebook.com at the local server). Every callback is delivered
-// on a later frame of the engine loop (UnityEngine.EngineHost.OnFrame).
+// on a later frame of the engine loop (UnityEngine.EngineHost.OnFrame). The login is kept on the
+// device as the SDK keeps it: the token and user id in persistentDataPath/FacebookLogin.txt, stored
+// at login, brought back by Init, forgotten by LogOut. Host API: FB.Unload() clears what a run of
+// the app holds in memory (for a new launch in the same process).
 using System;
 using System.Collections.Generic;
+using System.IO;
 using UnityEngine;
 
 namespace Facebook.Unity
@@ -47,9 +51,20 @@ namespace Facebook.Unity
 		public static bool IsInitialized { get; private set; }
 		public static bool IsLoggedIn { get { return AccessToken.CurrentAccessToken != null; } }
 
+		static string LoginFile => Path.Combine(Application.persistentDataPath, "FacebookLogin.txt");
+
+		public static void Unload()
+		{
+			IsInitialized = false;
+			AccessToken.CurrentAccessToken = null;
+		}
+
 		public static void Init(Action onInitComplete)
 		{
 			IsInitialized = true;
+			string[] kept = File.Exists(LoginFile) ? File.ReadAllLines(LoginFile) : new string[0];
+			if (kept.Length == 2)
+				AccessToken.CurrentAccessToken = new AccessToken { TokenString = kept[0], UserId = kept[1] };
 			Later(() => true, () => { if (onInitComplete != null) onInitComplete(); });
 		}
 
@@ -63,7 +78,10 @@ namespace Facebook.Unity
 			{
 				object token, user;
 				if (r.Error == null && r.ResultDictionary != null && r.ResultDictionary.TryGetValue("access_token", out token) && r.ResultDictionary.TryGetValue("user_id", out user))
+				{
 					AccessToken.CurrentAccessToken = new AccessToken { TokenString = token.ToString(), UserId = user.ToString() };
+					File.WriteAllLines(LoginFile, new[] { token.ToString(), user.ToString() });
+				}
 				else if (r.Error == null)
 					r.Error = "login failed";
 				if (callback != null) callback(r);
@@ -73,6 +91,7 @@ namespace Facebook.Unity
 		public static void LogOut()
 		{
 			AccessToken.CurrentAccessToken = null;
+			File.Delete(LoginFile);
 		}
 
 		// Sends the query with the access token as access_token; formData makes it a POST form.

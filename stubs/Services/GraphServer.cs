@@ -1,6 +1,6 @@
 // Stand-in for the Facebook Graph API (graph.facebook.com, with or without a /vX.Y prefix): device
-// login and its status, /me, /me/friends, /me/scores, /{id}/picture, and /stub/login for the
-// Facebook SDK stand-in. An access_token (query, form or Bearer header) names the user.
+// login and its status, /me, /me/friends, /me/scores (a posted score is kept per user), /{id}/picture,
+// and /stub/login for the Facebook SDK stand-in. An access_token (query, form or Bearer header) names the user.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -12,6 +12,7 @@ namespace Services
 		class ServicesUser
 		{
 			public string Id, First, Last;
+			public long? Score;
 			public HashSet<string> Friends = new HashSet<string>();
 			public string ShortName { get { return First + " " + (Last.Length > 0 ? Last.Substring(0, 1) : "") + "."; } }
 			public object Json() { return new { id = Id, name = First + " " + Last, first_name = First, last_name = Last }; }
@@ -36,6 +37,13 @@ namespace Services
 				foreach (var o in users.Where(o => o.Friends.Contains(id)))
 					u.Friends.Add(o.Id);
 			}
+		}
+
+		/// <summary>The score the user last posted to /me/scores, null when none.</summary>
+		public long? GraphScoreOf(string id)
+		{
+			lock (gate)
+				return UserOf(id)?.Score;
 		}
 
 		public string TokenOf(string id)
@@ -98,6 +106,9 @@ namespace Services
 				case "/me/friends":
 					return Json(new { data = friends.Select(u => u.Json()) });
 				case "/me/scores": // the game only posts its score
+					if (!f.TryGetValue("score", out string score) || !long.TryParse(score, out long value))
+						return GraphError(100, "(#100) Param score must be an integer");
+					me.Score = value;
 					return Json(new { success = true });
 			}
 			return GraphError(100, "Unknown path " + path);
