@@ -52,6 +52,8 @@ public class PGSceneManager : MonoBehaviour
 	void Start()
 	{
 		PGFBManager.inst.FBInit(null);
+		// The promotion page shows once the app list's images are cached.
+		BriroTecFramework.inst.OnAppListReady += BriroTecFramework.inst.ShowFullScreenIfReady;
 		PWS.inst.ServerTime((res) => {
 			if (res.isSuccess && res.data != null && res.data.ContainsKey("Time"))
 			{

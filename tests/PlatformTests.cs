@@ -26,6 +26,8 @@ public class PlatformTests
 		{
 			Assert.Equal(4, g.Server.Requests.Count(r => r.Path.StartsWith("/imgs/")));
 			Assert.True(File.Exists(Path.Combine(save, "splash_801.png")));
+			g.Do("send BriroTecFramework CloseAppFullScreen");
+			Assert.Null(Game.Find("AppPage"));
 			g.Do("tap BriroTecButton");
 			Assert.NotNull(Game.Find("AppLogo#2"));
 			g.Do("tap AppLogo#1");
@@ -40,20 +42,24 @@ public class PlatformTests
 	}
 
 	[Fact]
-	public void FeaturedAppShowsThreeTimesThenTheAppsRotate()
+	public void FeaturedAppShowsAtStartThreeTimesThenTheAppsRotateAndNotOffline()
 	{
-		using (Game g = Play.Start())
-		{
-			string page = "";
-			for (int i = 0; i < 6; i++)
+		string save = Play.NewSave();
+		string[] opened = new string[6];
+		for (int i = 0; i < 6; i++)
+			using (Game g = Play.Start(save))
 			{
-				page = g.Do("send BriroTecFramework ShowFullScreenIfReady") + g.Do("screen");
-				// Each page adds its picture under the last ones: the newest is the i-th.
-				g.Do("tap AppLogo#" + i);
+				Assert.Contains("AppPage/txDidYouTry: Did you try our new " + (i == 5 ? "app?" : "game?"), g.Do("screen"));
+				g.Do("tap AppLogo");
+				opened[i] = EngineHost.OpenedURLs.Single().Substring(EngineHost.OpenedURLs[0].LastIndexOf('.') + 1);
+				Assert.Null(Game.Find("AppPage"));
 			}
-			string[] opened = EngineHost.OpenedURLs.Select(u => u.Substring(u.LastIndexOf('.') + 1)).ToArray();
-			Assert.Equal(new[] { "lettergarden", "lettergarden", "lettergarden", "lettergarden", "numbertowers", "colornotes" }, opened);
-			Assert.Contains("txDidYouTry: Did you try our new app?", page);
+		Assert.Equal(new[] { "lettergarden", "lettergarden", "lettergarden", "lettergarden", "numbertowers", "colornotes" }, opened);
+		using (Game g = Game.Start(save))
+		{
+			EngineHost.Reachability = NetworkReachability.NotReachable;
+			g.Do("wait 5");
+			Assert.Null(Game.Find("AppPage"));
 		}
 	}
 
