@@ -141,15 +141,25 @@ public class PlatformTests
 	}
 
 	[Fact]
-	public void ShopWatchVideoAnswersNoAdOrNoInternet()
+	public void ShopWatchVideoPlaysThreeTimesThenAnswersNoAdOrNoInternet()
 	{
 		using (Game g = Play.Start())
 		{
 			g.Do("send PGWindow_Shop Open");
-			g.Do("send PGWindow_Shop CoinAddedEffect");
-			Assert.NotNull(Game.Find("SolvedParticle"));
+			for (int i = 0; i < 3; i++)
+			{
+				Assert.NotNull(Game.Find("WatchClip"));
+				g.Do("send PGWindow_Shop WatchVideoClip");
+				// The video plays to its end: the coin effect.
+				g.Do("wait 0.1");
+				Assert.NotNull(Game.Find("SolvedParticle"));
+				g.Do("wait 1.5");
+			}
+			Assert.Null(Game.Find("WatchClip"));
+			PolyPlatform.inst.VideoReady = false;
 			g.Do("send PGWindow_Shop WatchVideoClip");
 			Assert.Contains("tmBody: No ads are available right now.", After(g, 1));
+			PolyPlatform.inst.VideoReady = true;
 			g.Do("send PGMessageBox OKButton_Click");
 			EngineHost.Reachability = NetworkReachability.NotReachable;
 			g.Do("send PGWindow_Shop WatchVideoClip");

@@ -1,5 +1,6 @@
 // Stand-in for the studio's platform-services plug-in (ads, store, leaderboards, achievements,
-// sharing, rating): records and logs every request. No ad is ever available; nothing is ever paid.
+// sharing, rating): records and logs every request. A rewarded video is ready unless VideoReady is
+// set off, and plays to its end on the next frame; nothing is ever paid.
 using System;
 using System.Collections.Generic;
 
@@ -13,8 +14,12 @@ public class PolyPlatform
 
 	public string FBShare_SmartURL = "https://wordgame.example";
 
-	// A rewarded video finished (watched, coins); never raised, as no ad is available.
+	// A rewarded video finished (watched, coins).
 	public event Action<bool, int> OnV4VC_Completed;
+
+	// Whether the ad network has a rewarded video to show (off: the game's no-ads answer).
+	public bool VideoReady = true;
+	const int VideoCoins = 10;
 
 	void Record(string call)
 	{
@@ -22,8 +27,20 @@ public class PolyPlatform
 		UnityEngine.Debug.Log("PolyPlatform." + call);
 	}
 
-	public bool isV4VCAvailable() { Record("isV4VCAvailable()"); return false; }
-	public void Show_V4VC_AD() { Record("Show_V4VC_AD()"); }
+	public bool isV4VCAvailable() { Record("isV4VCAvailable()"); return VideoReady; }
+
+	public void Show_V4VC_AD()
+	{
+		Record("Show_V4VC_AD()");
+		Action completed = null;
+		completed = () =>
+		{
+			UnityEngine.EngineHost.OnFrame -= completed;
+			UnityEngine.Debug.Log("PolyPlatform: the rewarded video played to its end");
+			if (OnV4VC_Completed != null) OnV4VC_Completed(true, VideoCoins);
+		};
+		UnityEngine.EngineHost.OnFrame += completed;
+	}
 	public void FullScreenAdController(int pack, int level) { Record("FullScreenAdController(" + pack + ", " + level + ")"); }
 	public void RemoveAdMobBanner() { Record("RemoveAdMobBanner()"); }
 	public void ReportScoreWithID(string leaderboardId, long score) { Record("ReportScoreWithID(" + leaderboardId + ", " + score + ")"); }
