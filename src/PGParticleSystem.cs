@@ -57,9 +57,9 @@ public class PGParticleSystem : MonoBehaviour
 
 	void FixedUpdate()
 	{
-		// Emits when frameCount is a multiple of ceil(spawntime / BaseSpeed), e.g. 10 a second at 1
-		// gives every 5th frame; BaseSpeed of zero or less breaks this divisor.
-		if (aktif && Time.frameCount%Mathf.CeilToInt(spawntime/BaseSpeed) == 0)
+		// Emits when frameCount is a multiple of ceil(spawntime / BaseSpeed), at least 1, e.g. 10 a
+		// second at 1 gives every 5th frame, and a spawntime of 0 every frame.
+		if (aktif && Time.frameCount%Mathf.Max(1, Mathf.CeilToInt(spawntime/BaseSpeed)) == 0)
 			EmitPrefab();
 	}
 

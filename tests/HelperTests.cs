@@ -170,6 +170,15 @@ public class HelperTests
 			g.Do("wait 0.6");
 			Assert.Equal(0, t.childCount);
 
+			// Above 50 a second: a particle every fixed step (50 a second).
+			PGParticleSystem fast = Add<PGParticleSystem>(new GameObject("FastSparks"));
+			fast.PrefabList.Add(prefab);
+			fast.SpawnPerSecond = 60;
+			fast.MinLifetime = fast.MaxLifetime = 0.5f;
+			fast.gameObject.SetActive(true);
+			Assert.DoesNotContain("Exception", g.Do("wait 1"));
+			Assert.InRange(fast.transform.childCount, 22, 28);
+
 			PGGenericDestroy pos = Add<PGGenericDestroy>(new GameObject("ByPosition"));
 			pos.Self = pos.DestroyByPosition = pos.bPos_X = true;
 			pos.Pos_X = 5;

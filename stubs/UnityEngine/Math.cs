@@ -143,6 +143,7 @@ namespace UnityEngine
 		public static int Clamp(int v, int min, int max) => v < min ? min : v > max ? max : v;
 		public static float Clamp01(float v) => Clamp(v, 0f, 1f);
 		public static int CeilToInt(float f) => (int)Math.Ceiling(f);
+		public static int Max(int a, int b) => Math.Max(a, b);
 	}
 
 	public static class Random
