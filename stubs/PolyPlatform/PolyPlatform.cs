@@ -41,6 +41,7 @@ public class PolyPlatform
 		};
 		UnityEngine.EngineHost.OnFrame += completed;
 	}
+
 	public void FullScreenAdController(int pack, int level) { Record("FullScreenAdController(" + pack + ", " + level + ")"); }
 	public void RemoveAdMobBanner() { Record("RemoveAdMobBanner()"); }
 	public void ReportScoreWithID(string leaderboardId, long score) { Record("ReportScoreWithID(" + leaderboardId + ", " + score + ")"); }

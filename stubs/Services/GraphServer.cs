@@ -1,6 +1,7 @@
 // Stand-in for the Facebook Graph API (graph.facebook.com, with or without a /vX.Y prefix): device
-// login and its status, /me, /me/friends, /me/scores (a posted score is kept per user), /{id}/picture,
-// and /stub/login for the Facebook SDK stand-in. An access_token (query, form or Bearer header) names the user.
+// login and its status, /me, /me/friends, /me/scores (a posted score is kept per user),
+// /{id}/picture, and /stub/login for the Facebook SDK stand-in. An access_token (query, form or
+// Bearer header) names the user.
 using System;
 using System.Collections.Generic;
 using System.Linq;
