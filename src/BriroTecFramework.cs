@@ -113,7 +113,7 @@ public class BriroTecFramework : MonoBehaviour
 					item.iOSAppID = appitem ["iOSAppID"].ToString ();
 					// AndroidBundID can be missing from the payload, in which case an empty string
 					// is stored.
-					item.AndroidBundID = appitem ["AndroidBundID"] == null ? string.Empty : appitem ["AndroidBundID"].ToString ();
+					item.AndroidBundID = !appitem.ContainsKey ("AndroidBundID") || appitem ["AndroidBundID"] == null ? string.Empty : appitem ["AndroidBundID"].ToString ();
 					item.OrderID = Convert.ToInt32 (appitem ["OrderID"].ToString ());
 					item.isApp = appitem ["isApp"].ToString () == "1" ? true : false;
 					Apps.Add (item);
@@ -301,8 +301,8 @@ public class BriroTecFramework : MonoBehaviour
 		bool isCached = isFullscreen ? PGTextureExtension.CheckTextureIsCached (app.Splash) : PGTextureExtension.CheckTextureIsCached (app.IconURL);
 
 		if (isCached) {
-			// Each call adds another AppLogo child under AppPageContent. This method never removes
-			// earlier ones.
+			// The logo of an earlier showing is removed, so AppPageContent holds only this one.
+			AppPageContent.PGDestroyAllChilds ();
 			GameObject appLogo = new GameObject ("AppLogo");
 			appLogo.layer = LayerMask.NameToLayer ("APPLIST");
 			appLogo.transform.SetParent (AppPageContent);
@@ -489,8 +489,10 @@ public class BriroTecFramework : MonoBehaviour
 		WWW www = new WWW (url);
 		Debug.Log ("Downloading " + url);
 		yield return www;
-		if (string.IsNullOrEmpty (www.error) && www.texture != null) {
-			var path = www.texture.CacheTexture (cacheKey);
+		Texture2D texture = www.texture;
+		if (string.IsNullOrEmpty (www.error) && texture != null) {
+			var path = texture.CacheTexture (cacheKey);
+			Destroy (texture);
 			if (OnComplete != null) {
 				OnComplete (path);
 			}

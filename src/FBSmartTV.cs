@@ -178,8 +178,7 @@ public class FBSmartTV: MonoBehaviour {
     #region Login
     /// <summary>
     /// Starts the device flow: the reply holds the code the player types on another device, handled
-    /// by ParseLoginResult. On failure the error body must be JSON with an "error" object, or the
-    /// cast or indexer throws.
+    /// by ParseLoginResult. A failure is reported through ParseErrorBody.
     /// </summary>
     public void Login()
     {
@@ -189,10 +188,9 @@ public class FBSmartTV: MonoBehaviour {
 
         var url = urlLogin;
         HttpPost(url, data, (string res) => { ParseLoginResult(res); }, (string error) => {
-            Dictionary<string, object> dict = (Dictionary<string, object>)Json.Deserialize(error);
             if (OnFBActivationError != null)
             {
-                OnFBActivationError(ParseGraphError(Json.Serialize(dict["error"])));
+                OnFBActivationError(ParseErrorBody(error));
             }
         });
     }
@@ -218,7 +216,7 @@ public class FBSmartTV: MonoBehaviour {
         }, (string err) =>
         {
             if (OnError != null)
-                OnError(ParseGraphError(Json.Serialize(((Dictionary<string, object>)Json.Deserialize(err))["error"])));
+                OnError(ParseErrorBody(err));
         });
     }
 
@@ -249,7 +247,7 @@ public class FBSmartTV: MonoBehaviour {
         }, (string err) =>
         {
             if (OnError != null)
-                OnError(ParseGraphError(Json.Serialize(((Dictionary<string, object>)Json.Deserialize(err))["error"])));
+                OnError(ParseErrorBody(err));
         });
     }
 
@@ -384,11 +382,23 @@ public class FBSmartTV: MonoBehaviour {
             // The next poll is scheduled even with no error listener attached.
             if (OnFBActivationError != null)
             {
-                Dictionary<string, object> errorDict = (Dictionary<string, object>)Json.Deserialize(error);
-                OnFBActivationError(ParseGraphError(Json.Serialize(errorDict["error"])));
+                OnFBActivationError(ParseErrorBody(error));
             }
             StartCoroutine(ActivationChecker());
         });
+    }
+
+    /// <summary>
+    /// The Graph error in a failed request's body. A body that is no JSON object, such as the empty
+    /// one of a network error, gives an error whose message is that body and whose other fields are
+    /// null.
+    /// </summary>
+    private GraphApiError ParseErrorBody(string body)
+    {
+        Dictionary<string, object> dict = Json.Deserialize(body) as Dictionary<string, object>;
+        if (dict == null)
+            return new GraphApiError { message = body };
+        return ParseGraphError(Json.Serialize(dict["error"]));
     }
 
     /// <summary>

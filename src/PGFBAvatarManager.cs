@@ -80,10 +80,12 @@ public class PGFBAvatarManager : MonoBehaviour
             tMap = new Texture2D(2, 2, TextureFormat.RGB24, false);
             tMap.LoadImage(fileData);
         }
+        // Without a cached picture nothing is attached and parent keeps its children.
+        if (tMap == null)
+            return null;
         // Any earlier avatar or other child of parent is removed first.
         parent.PGDestroyAllChilds();
 
-        // If no cached file exists, tMap is still null here and this line throws.
         Sprite sprite = Sprite.Create(tMap, new Rect(0f, 0f, tMap.width, tMap.height), new Vector2(0.5f, 0.5f), 100.0f);
         GameObject fbAvatar = new GameObject("_Avatar", new System.Type[]{typeof(SpriteRenderer)});
 

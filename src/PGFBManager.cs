@@ -88,7 +88,7 @@ public class PGFBManager : MonoBehaviour
     public static PGFBManager inst = null;
 
     /// <summary>
-    /// A duplicate removes only its component, yet its GameObject is still kept across scene loads.
+    /// A duplicate removes only its component, and its GameObject is not kept across scene loads.
     /// </summary>
     void Awake()
     {
@@ -96,6 +96,7 @@ public class PGFBManager : MonoBehaviour
         {
             //destroy top component only
             Destroy(this);
+            return;
         }
         else
         {
@@ -196,6 +197,7 @@ public class PGFBManager : MonoBehaviour
         if (!FB.IsLoggedIn)
             return;
 
+        int publishedScore = cacheScore;
         if (_score > cacheScore)
             cacheScore = _score;
         else
@@ -214,6 +216,8 @@ public class PGFBManager : MonoBehaviour
                 if (!string.IsNullOrEmpty(res.Error))
                 {
                     Debug.Log("Facebook score publish error! Error message: " + res.Error);
+                    if (cacheScore == _score)
+                        cacheScore = publishedScore;
                 }
                 else
                 {
@@ -262,11 +266,13 @@ public class PGFBManager : MonoBehaviour
         List<string> readPermissions = new List<string>() { "public_profile", "user_friends"};
         FB.LogInWithReadPermissions(readPermissions, (ILoginResult res) =>
         {
-            // A failed or cancelled login never calls the callback.
+            // A failed or cancelled login calls the callback at once, with its result.
             if (string.IsNullOrEmpty(res.Error) && FB.IsLoggedIn && !res.Cancelled)
             {
                 GetUserInfo(() => { if(callback != null) callback(res); PGEvents.FireOnFBLoginCompleted(); });
             }
+            else if (callback != null)
+                callback(res);
         });
     }
 

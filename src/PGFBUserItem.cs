@@ -89,8 +89,9 @@ public class PGFBUserItem : MonoBehaviour {
 		yield return www;
 		// Images narrower than 30 px are rejected along with failed downloads; Loading stays true
 		// afterwards, so a failed row never retries on visibility.
-		if (string.IsNullOrEmpty (www.error) && www.texture != null && www.texture.width >= 30) {
-			MakeSprite (www.texture);
+		Texture2D texture = www.texture;
+		if (string.IsNullOrEmpty (www.error) && texture != null && texture.width >= 30) {
+			MakeSprite (texture);
 		} else
 			_D.Log ("Error on loading avatar"+www.error, false);
 		www.Dispose ();

@@ -116,7 +116,7 @@ public class PGWindow_Leaderboard : PGWindow {
 
 		_D.Log ("ToSemiColonString: " + fbids);
 
-		// On an error callback only a log is written, so Loading stays visible.
+		// On an error callback the error is logged and Loading hidden.
 		PWS.inst.WP_GetScores( Facebook.Unity.AccessToken.CurrentAccessToken.UserId, fbids, ( res )=>{
 
 			_D.Log(res.innerText);
@@ -202,6 +202,7 @@ public class PGWindow_Leaderboard : PGWindow {
 		}, (err)=>{
 
 			_D.Log(err);
+			Loading.SetActive( false );
 		} );
 	}
 

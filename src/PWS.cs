@@ -184,6 +184,7 @@ public class PWS : MonoBehaviour
                 OnSuccess(path);
 
         }
+        www.Dispose();
 
 
     }

@@ -230,7 +230,30 @@ public class OnlineTests
 			g.Do("wait 1");
 			Assert.Equal(2, errors.Count);
 			Assert.All(errors, e => Assert.Equal("190 Invalid OAuth access token.", e.code + " " + e.message));
+
+			// A network error leaves the body empty: still an error each, and the status checks go on.
+			tv.OnFBActivationError += errors.Add;
+			tv.Login();
+			g.Do("wait 1");
+			EngineHost.Hosts["graph.facebook.com"] = ClosedPort();
+			g.Do("wait 11");
+			Assert.Equal(4, errors.Count);
+			tv.Login();
+			tv.GetUserInfo(null, errors.Add);
+			tv.GetFriendList(null, errors.Add);
+			g.Do("wait 1");
+			Assert.Equal(7, errors.Count);
+			Assert.All(errors.Skip(2), e => Assert.Null(e.code));
 		}
+	}
+
+	static string ClosedPort()
+	{
+		var l = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+		l.Start();
+		int port = ((System.Net.IPEndPoint)l.LocalEndpoint).Port;
+		l.Stop();
+		return "http://127.0.0.1:" + port;
 	}
 
 	[Fact]
@@ -250,6 +273,10 @@ public class OnlineTests
 			Assert.Same(row, sr.transform.parent);
 			Assert.Equal(200, sr.sprite.texture.width);
 			Assert.Equal(1, Calls(g, "/1003/picture"));
+			// A user whose picture is not downloaded gets none, and the row keeps the one it has.
+			Assert.Null(avatars.AttachSpriteTo(row, "1004", true));
+			g.Do("wait 0.1");
+			Assert.Same(sr.transform, row.GetChild(0));
 		}
 	}
 }

@@ -22,12 +22,21 @@ public class PlatformTests
 	public void PromoImagesAreCachedAndTheListButtonOpensAStorePage()
 	{
 		string save = Play.NewSave();
-		using (Game g = Play.Start(save))
+		using (Game g = Game.Start(save))
 		{
+			// The server may leave an entry's Android bundle id out.
+			g.Server.Apps[2].Remove("AndroidBundID");
+			g.Do("wait 5");
 			Assert.Equal(4, g.Server.Requests.Count(r => r.Path.StartsWith("/imgs/")));
 			Assert.True(File.Exists(Path.Combine(save, "splash_801.png")));
 			g.Do("send BriroTecFramework CloseAppFullScreen");
 			Assert.Null(Game.Find("AppPage"));
+			// Shown again, the page holds only its new logo.
+			g.Do("send BriroTecFramework ShowFullScreenIfReady");
+			g.Do("wait 0.1");
+			Assert.NotNull(Game.Find("AppLogo"));
+			Assert.Null(Game.Find("AppLogo#1"));
+			g.Do("send BriroTecFramework CloseAppFullScreen");
 			g.Do("tap BriroTecButton");
 			Assert.NotNull(Game.Find("AppLogo#2"));
 			g.Do("tap AppLogo#1");

@@ -8,7 +8,7 @@ namespace Services
 {
 	public partial class ServicesServer
 	{
-		static readonly List<Dictionary<string, string>> apps = new List<Dictionary<string, string>>
+		readonly List<Dictionary<string, string>> apps = new List<Dictionary<string, string>>
 		{
 			App(1, "Letter Garden", "com.example.lettergarden", true, false),
 			App(2, "Number Towers", "com.example.numbertowers", false, false),
@@ -29,12 +29,15 @@ namespace Services
 			};
 		}
 
-		static Answer AppList()
+		/// <summary>The app list this server answers with (a test may leave a field out of an entry).</summary>
+		public List<Dictionary<string, string>> Apps { get { return apps; } }
+
+		Answer AppList()
 		{
 			return Json(apps);
 		}
 
-		static Answer AppImage(string file)
+		Answer AppImage(string file)
 		{
 			string key = file.EndsWith(".png") ? file.Substring(0, file.Length - 4) : file;
 			if (apps.Any(a => a["IconURL"] == key))
