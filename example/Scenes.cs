@@ -261,8 +261,8 @@ static class Scenes
 		prof.tmPlayed = Text("tmPlayed", w);
 		prof.GOTapToChange = Obj("TapToChange", w);
 		prof.PhotoSelectContainer = Obj("PhotoSelect", w, false);
-		prof.TLeft = Point("TLeft", w, -4, 4);
-		prof.BRight = Point("BRight", w, 4, -4);
+		prof.TLeft = Point("TLeft", w, -2.5f, 4);
+		prof.BRight = Point("BRight", w, 2.5f, -4);
 		prof.goClose = Obj("Close", w);
 		prof.goShare = Obj("Share", w);
 		prof.goBeyazBG = Obj("WhiteBG", w);

@@ -19,10 +19,11 @@ public class PGAudioManager : MonoBehaviour {
 	}
 
 	void OnDestroy(){
-		inst = null;
+		if (inst == this)
+			inst = null;
 	}
 
-	public void PlayBGMusic(int idx, bool destroy = true, bool loop = true){
+	public void PlayBGMusic(int idx, bool destroy = false, bool loop = true){
 		// An index at or past the end of MusicDB plays nothing and raises no error.
 		if (idx < MusicDB.Count) {
 			PlayClip(MusicDB[idx], destroy, loop, 1f, 1f);	

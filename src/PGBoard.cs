@@ -58,9 +58,8 @@ public class PGBoard : MonoBehaviour
 
 	public void initPos()
 	{
-		// Only sizes 2 to 5 have entries, so a 6x6 board makes isNeighbor and isSafeArea throw on
-		// the missing key. Cells are numbered row by row, so on 4x4 cell 6 touches
-		// 1,2,3,5,7,9,10,11.
+		// Sizes 2 to 5 are listed; 6 is filled below from rows and columns. Cells are numbered row
+		// by row, so on 4x4 cell 6 touches 1,2,3,5,7,9,10,11.
 		Pos = new Dictionary<int, Dictionary<int, List<int>>>
 		{
 			{2,new Dictionary<int, List<int>>()
@@ -134,6 +133,14 @@ public class PGBoard : MonoBehaviour
 				}
 			}
 		};
+		Pos.Add (6, new Dictionary<int, List<int>> ());
+		for (int c = 0; c < 36; c++) {
+			List<int> around = new List<int> ();
+			for (int n = 0; n < 36; n++)
+				if (n != c && Mathf.Abs (n / 6 - c / 6) <= 1 && Mathf.Abs (n % 6 - c % 6) <= 1)
+					around.Add (n + 1);
+			Pos [6].Add (c + 1, around);
+		}
 	}
 
 	public void FallDownByHint()

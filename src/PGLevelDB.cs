@@ -103,6 +103,7 @@ public class PGLevelDB : MonoBehaviour
     void OnDestroy()
     {
         inst = null;
+        PGSettings.inst.OnGameLanguageChange -= OnGameLanguageChange;
     }
 
     void Start()
@@ -136,7 +137,7 @@ public class PGLevelDB : MonoBehaviour
         DailyPuzzlesTR.Clear();
         DailyPuzzlesTR = null;
         // When the file has fewer lines than the day number, str stays empty, Split gives one
-        // element, and reading index 1 fails.
+        // element, and that language's puzzle has no letters.
         string[] dpEN = str.Split(new char[] { ',' });
         string[] dpTR = tr.Split(new char[] { ',' });
 
@@ -145,13 +146,13 @@ public class PGLevelDB : MonoBehaviour
         PGSession.inst.DailyPuzzles.Add(eLanguage.English, new DailyPuzzleDef
         {
             word = dpEN[0].Trim(),
-            letters = dpEN[1].Trim()
+            letters = dpEN.Length > 1 ? dpEN[1].Trim() : string.Empty
         });
 
         PGSession.inst.DailyPuzzles.Add(eLanguage.Turkish, new DailyPuzzleDef
         {
             word = dpTR[0].Trim(),
-            letters = dpTR[1].Trim()
+            letters = dpTR.Length > 1 ? dpTR[1].Trim() : string.Empty
         });
 
         i++;

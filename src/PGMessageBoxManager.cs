@@ -39,7 +39,7 @@ public class PGMessageBoxManager : MonoBehaviour
     public void Overlay_Intro()
     {
         Overlay.gameObject.SetActive(true);
-        PGColorExt.PGColorNewAlpha(Overlay.color, 0f);
+        Overlay.color = PGColorExt.PGColorNewAlpha(Overlay.color, 0f);
         // Fades the overlay up to 75% alpha over half a second.
         DG.Tweening.DOTween.ToAlpha(() => Overlay.color, x => Overlay.color = x, 0.75f, 0.5f);
     }

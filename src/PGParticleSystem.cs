@@ -81,8 +81,7 @@ public class PGParticleSystem : MonoBehaviour
 		}
 		
 		// apply position
-		var ranX = UnityEngine.Random.Range(-9, 9);
-		var v3position = new Vector3(ranX, 0, 0);
+		var v3position = PGUtils.RandomV3(MinPosition, MaxPosition);
 		if (UseLocalCoordinate)
 			targetObj.transform.localPosition = v3position;
 		else

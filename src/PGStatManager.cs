@@ -58,9 +58,9 @@ public class PGStatManager : MonoBehaviour
 	{
 		string sandat = string.Empty;
 		TimeSpan t = TimeSpan.FromMinutes(Played);
-		if (t.Hours > 0)
+		if (t.TotalHours >= 1)
 		{
-			sandat += string.Format("{0}" + PGLocalization.inst.GetString("HOUR") + " ", t.Hours);
+			sandat += string.Format("{0}" + PGLocalization.inst.GetString("HOUR") + " ", (int)t.TotalHours);
 		}	
 		if (t.Minutes > 0)
 		{

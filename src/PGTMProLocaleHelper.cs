@@ -17,6 +17,12 @@ public class PGTMProLocaleHelper : MonoBehaviour
         PGLocalization.inst.OnLanguageChange += OnLanguageChange;
     }
 
+    void OnDestroy()
+    {
+        if (PGLocalization.inst != null)
+            PGLocalization.inst.OnLanguageChange -= OnLanguageChange;
+    }
+
     void OnLanguageChange(eLanguage lang)
     {
         SetText(PGLocalization.inst.GetString(LocaleKey));

@@ -6,8 +6,8 @@ public class PGTips : MonoBehaviour
 	public GameObject Tips;
 	
 	/// <summary>
-	/// Tapping while the tip shows hides it. The 2.5 second Invoke is not cancelled, so it can hide
-	/// a tip shown again soon after.
+	/// Tapping while the tip shows hides it. Hiding cancels the pending 2.5 second Invoke, so it
+	/// cannot hide a tip shown again soon after.
 	/// </summary>
 	public void Show()
 	{
@@ -25,6 +25,7 @@ public class PGTips : MonoBehaviour
 	
 	public void Hide()
 	{
+		CancelInvoke("Hide");
 		Tips.SetActive(false);
 		isShowing = false;
 	}

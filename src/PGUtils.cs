@@ -182,7 +182,7 @@ public static class PGUtils
 
     public static string GetRandomHexNumber(int cnt = 10)
     {
-        return GetRandomWithCharSet(cnt, "ABCDE0123456789");
+        return GetRandomWithCharSet(cnt, "ABCDEF0123456789");
     }
 
     public static string GetRandomNumber(int cnt = 10)
@@ -190,10 +190,12 @@ public static class PGUtils
         return GetRandomWithCharSet(cnt, "0123456789");
     }
 
+    // One generator for every call: generators made together from the clock give the same numbers.
+    static System.Random rnd = new System.Random();
+
     public static string GetRandomWithCharSet(int cnt, string charset)
     {
         string result = string.Empty;
-        System.Random rnd = new System.Random();
         for (int i = 0; i < cnt; ++i)
             result += charset[rnd.Next(charset.Length)];
         return result;

@@ -91,7 +91,7 @@ public class PGWindowManager : MonoBehaviour {
 	public void Overlay_Intro()
 	{
 		Overlay.gameObject.SetActive(true);
-		Overlay.color.PGColorNewAlpha ( 0 );
+		Overlay.color = Overlay.color.PGColorNewAlpha ( 0 );
 		
 		DOTween.ToAlpha ( ()=> Overlay.color, x=> Overlay.color = x, 0.75f, 0.5f );
 	}

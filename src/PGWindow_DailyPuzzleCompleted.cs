@@ -49,7 +49,7 @@ public class PGWindow_DailyPuzzleCompleted : PGWindow {
 		PGBoard.inst.TimedMethod( 1, ()=>{
 			AnimateCoinReward();
 		});
-		OKButton.SetActive( true );
+		OKButton.SetActive( false );
 	}
 
 	void UpdateDayItem ()

@@ -135,9 +135,9 @@ public class PGWindow_Profile : PGWindow {
 		Vector3 tempRight = Camera.main.WorldToScreenPoint ( BRight.position );
 
 		// The region runs between the TLeft and BRight markers in screen space, rounded up to
-		// whole pixels.
+		// whole pixels; screen y grows upward, so it starts at BRight's y.
 		int startX = Mathf.CeilToInt ( tempLeft.x );
-		int startY = Mathf.CeilToInt ( tempLeft.y );
+		int startY = Mathf.CeilToInt ( tempRight.y );
 
 		int width = Mathf.CeilToInt ( Mathf.Abs ( tempRight.x - tempLeft.x ) );
 		int height = Mathf.CeilToInt ( Mathf.Abs ( tempLeft.y - tempRight.y ) );

@@ -67,13 +67,17 @@ public class UPA_GameObject : UPActionBase
 					// in place.
 					GameObject.Destroy(m_TargetComponent);
 					break;
-				// Enable and disable need a Behaviour; other components such as Transform throw
-				// InvalidCastException here.
+				// Enable and disable need a Renderer, a Collider or a Behaviour; other components such
+				// as Transform throw InvalidCastException here.
 				case eUPGameObjectAction.DisableObject:
-					((Behaviour)m_TargetComponent).enabled = false;
+					if (m_TargetComponent is Renderer) ((Renderer)m_TargetComponent).enabled = false;
+					else if (m_TargetComponent is Collider) ((Collider)m_TargetComponent).enabled = false;
+					else ((Behaviour)m_TargetComponent).enabled = false;
 					break;
 				case eUPGameObjectAction.EnableObject:
-					((Behaviour)m_TargetComponent).enabled = true;
+					if (m_TargetComponent is Renderer) ((Renderer)m_TargetComponent).enabled = true;
+					else if (m_TargetComponent is Collider) ((Collider)m_TargetComponent).enabled = true;
+					else ((Behaviour)m_TargetComponent).enabled = true;
 					break;
 				case eUPGameObjectAction.SendMessage:
 					m_TargetComponent.SendMessage(m_SendMessageMethodName, m_SendMessageValue, m_SendMessageOptions);

@@ -237,7 +237,7 @@ public class UniAspectRatio {
 				return 0;
 			}
 		}
-		// This setter calls itself, so assigning RatioNum never returns.
-		set { this.RatioNum = value; }
+		// The ratio always follows w and h, so an assigned value is not kept.
+		set { }
 	}
 }

@@ -665,7 +665,8 @@ public class PGDataStore
         {
             Dictionary<string, object> d = (PGMiniJSON.Json.Deserialize(jsonStr) as Dictionary<string, System.Object>);
             this.Data.Clear();
-            this.Data = new Dictionary<string, object>(d);
+            if (d != null)
+                this.Data = new Dictionary<string, object>(d);
         }
         _D.Log("OnDataStoreLoaded");
         PGEvents.FireOnDataStoreLoaded();

@@ -6,7 +6,7 @@ public class printUV : MonoBehaviour {
 	void Start () {
 
         // Reading .mesh gives this object its own copy of the shared mesh.
-        Debug.Log(GetComponent<MeshFilter>().mesh.uv);
+        Debug.Log(string.Join(" ", GetComponent<MeshFilter>().mesh.uv));
 	
 	}
 	

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
@@ -88,6 +89,14 @@ public class AdventureTests
 			g.Do("drag 5 8 7");
 			g.Do("wait 1");
 			Assert.Contains("words: TREE •••••\n", g.Do("screen"));
+
+			// A 6x6 board: A, C (two cells off), H (beside A).
+			PGLevel big = new PGLevel();
+			big.Generate(string.Concat(Enumerable.Range(0, 36).Select(i => "0:0=" + (char)('A' + i % 26) + ";")));
+			PGBoard.inst.SetupTile(eBoardSize.Board6x6);
+			PGBoard.inst.FillBoard(big.cells);
+			Hover(0, 2, 7);
+			Assert.Contains("tmSelectedLetters: AH\n", g.Do("screen"));
 		}
 	}
 

@@ -62,6 +62,8 @@ public class DailyTests
 		using (Game g = Play.Start())
 		{
 			string[] line = TodaysLine("en");
+			// A Turkish file with fewer lines than the day of the year leaves the English puzzle be.
+			PGLevelDB.inst.DailyTR = new TextAsset("KAR,RAK");
 			string s = g.Do("send PGWindow_DailyPuzzle PlayDailyPuzzle") + g.Do("wait 1") + g.Do("screen");
 			Assert.Contains("windows: PGWindow_GamePlayDaily\n", s);
 			for (int i = 0; i < line[1].Length; i++)

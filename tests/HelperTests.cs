@@ -49,6 +49,7 @@ public class HelperTests
 				Exp(eUPProperty.AspectRatio, eUPOperatorFirst.Equal, (int)eAspectRatio.aspect_16x9)));
 
 			GameObject target = new GameObject("Target"), moved = new GameObject("Moved"), untouched = new GameObject("Untouched");
+			SpriteRenderer sprite = new GameObject("Sprite").AddComponent<SpriteRenderer>();
 			GameObject go = new GameObject("Actions");
 			UniPlatformManager m = Add<UniPlatformManager>(go);
 			m.PlatformGroups.Add(new UPPlatformGroup
@@ -58,6 +59,7 @@ public class HelperTests
 				Actions =
 				{
 					new UPA_GameObject { m_TargetGameObject = target, m_Action = eUPGameObjectAction.DisableObject },
+					new UPA_GameObject { m_Type = eUPGameObjectType.Component, m_TargetComponent = sprite, m_Action = eUPGameObjectAction.DisableObject },
 					new UPA_Transform { m_TargetTransform = moved.transform, m_Operation = eUPMathOps.Add, m_Value = new Vector3(0, 2, 0), UPH_Delay = eUPDelayType.Custom, UPH_DelayCustom = 500 },
 				}
 			});
@@ -69,6 +71,7 @@ public class HelperTests
 			});
 			go.SetActive(true);
 			Assert.False(target.activeSelf);
+			Assert.False(sprite.enabled);
 			Assert.True(untouched.activeSelf);
 
 			g.Do("wait 0.4");
@@ -152,6 +155,7 @@ public class HelperTests
 			ps.MinRotate = ps.MaxRotate = new Vector3(0, 0, 90);
 			ps.MinRotateSpeed = ps.MaxRotateSpeed = 1;
 			ps.MinLifetime = ps.MaxLifetime = 0.5f;
+			ps.MinPosition = ps.MaxPosition = new Vector3(3, 0, 0);
 			ps.gameObject.SetActive(true);
 			g.Do("wait 1");
 			Transform t = ps.transform;
@@ -164,6 +168,7 @@ public class HelperTests
 				Transform p = t.GetChild(i);
 				top = System.Math.Max(top, p.position.y);
 				Assert.Equal(p.position.y * 45, p.eulerAngles.z, 0.5f);
+				Assert.Equal(3f, p.position.x);
 			}
 			Assert.InRange(top, 0.5f, 1.01f);
 			ps.aktif = false;
@@ -358,6 +363,13 @@ public class HelperTests
 			Assert.True(androidButton.activeSelf);
 			// Added again on each enable.
 			Assert.Equal(new Vector3(0, 2, 0), up.transform.localPosition);
+
+			// The UV helper logs a mesh's coordinates.
+			MeshFilter mesh = Add<MeshFilter>(new GameObject("Quad"));
+			mesh.mesh.uv = new[] { new Vector2(0, 1), new Vector2(1, 0) };
+			mesh.gameObject.AddComponent<printUV>();
+			mesh.gameObject.SetActive(true);
+			Assert.Contains("(0.0, 1.0) (1.0, 0.0)", g.Do("wait 0.1"));
 		}
 	}
 }

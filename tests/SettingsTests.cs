@@ -82,6 +82,12 @@ public class SettingsTests
 			g.Do("wait 0.5");
 			Assert.Equal(0.8f, PGVars.inst.WrongAS.volume, 3);
 			Assert.True(PGVars.inst.WrongAS.isPlaying);
+
+			// Background music from the audio manager loops on past its clip's length.
+			PGAudioManager.inst.MusicDB.Add(new AudioClip());
+			PGAudioManager.inst.PlayBGMusic(0);
+			g.Do("wait 2");
+			Assert.Contains(PGAudioManager.inst.GetComponentsInChildren<AudioSource>(), a => a.loop && a.isPlaying);
 		}
 	}
 
@@ -133,10 +139,17 @@ public class SettingsTests
 
 			int calls = PolyPlatform.inst.Calls.Count;
 			g.Do("send PGWindow_Profile TakeScreenShot");
-			g.Do("wait 2");
+			Assert.DoesNotContain("out of bounds", g.Do("wait 2"));
 			string png = Path.Combine(Application.persistentDataPath, "MyWPProfile.png");
 			Assert.Equal(0x89, File.ReadAllBytes(png)[0]);
 			Assert.Contains(PolyPlatform.inst.Calls.Skip(calls), c => c.StartsWith("SocialShareImage(") && c.EndsWith(png + ")"));
+
+			// A label taken out of the scene is no longer translated.
+			TMPro.TextMeshPro title = Get<TMPro.TextMeshPro>("tmProfileTitle");
+			UnityEngine.Object.Destroy(title.gameObject);
+			g.Do("wait 0.1");
+			g.Do("send PGWindow_Settings GameLanguage_Click");
+			Assert.Equal("Profil", title.text);
 		}
 	}
 

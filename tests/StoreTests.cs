@@ -33,10 +33,15 @@ public class StoreTests
 		Assert.Equal("0", ((List<object>)hints["2"])[0].ToString());
 	}
 
-	[Fact]
-	public void MissingSaveFileLoadsEmpty()
+	[Theory]
+	[InlineData(null)]
+	[InlineData("[1, 2, 3, 4, 5, 6]")]
+	public void MissingOrUnreadableSaveFileLoadsEmpty(string text)
 	{
-		var store = new PGDataStore("none", Directory.CreateTempSubdirectory().FullName);
+		string dir = Directory.CreateTempSubdirectory().FullName;
+		if (text != null)
+			File.WriteAllText(Path.Combine(dir, "none.pds"), text);
+		var store = new PGDataStore("none", dir);
 		store.Load();
 		Assert.True(store.dbLoaded);
 		Assert.Equal(7, store.GetInt("UserProgressPackID_EN", 7));

@@ -107,7 +107,12 @@ namespace UnityEngine
 			return true;
 		}
 		public byte[] EncodeToPNG() => png != null ? (byte[])png.Clone() : Services.Png.Solid(Math.Max(1, width), Math.Max(1, height), name);
-		public void ReadPixels(Rect source, int destX, int destY) { }
+		// Reads nothing; a rectangle outside the screen is reported, as the engine does.
+		public void ReadPixels(Rect source, int destX, int destY)
+		{
+			if (source.x < 0 || source.y < 0 || source.x + source.width > Screen.width || source.y + source.height > Screen.height)
+				Debug.LogError("ReadPixels: reading pixels out of bounds of the screen");
+		}
 		public void Apply() { }
 
 		static int BigEndian(byte[] b, int i) => b[i] << 24 | b[i + 1] << 16 | b[i + 2] << 8 | b[i + 3];
