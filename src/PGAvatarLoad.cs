@@ -36,9 +36,10 @@ public class PGAvatarLoad : MonoBehaviour
 		WWW www = new WWW(string.Format("https://graph.facebook.com/{0}/picture?type=square&width={1}&height={1}", FBID, AvatarSize));
 		yield return www;
 
-		if (string.IsNullOrEmpty(www.error) && www.texture != null)
+		Texture2D texture = www.texture;
+		if (string.IsNullOrEmpty(www.error) && texture != null)
 		{
-			PGVars.inst.sFacebookSprite = PGUtils.MakeSprite(www.texture);
+			PGVars.inst.sFacebookSprite = PGUtils.MakeSprite(texture);
 			if (fireChange)
 				PGSettings.inst.FireAvatarChange();
 		}

@@ -58,7 +58,9 @@ public class PGFBAvatarManager : MonoBehaviour
         // A failed download is skipped, but the queue still moves on.
         if(string.IsNullOrEmpty(www.error))
         {
-            www.texture.Cache(name);
+            Texture2D texture = www.texture;
+            texture.Cache(name);
+            Destroy(texture);
         }
         
         www.Dispose();
