@@ -133,6 +133,7 @@ public class PGSettings : MonoBehaviour
         _SoundFX = PlayerPrefs.GetInt("SoundFX", 1) == 1 ? true : false;
         _LocalNotifications = PlayerPrefs.GetInt("LocalNot", 1) == 1 ? true : false;
         _RemoteNotifications = PlayerPrefs.GetInt("RemoteNot", 1) == 1 ? true : false;
+        _FBUserID = PlayerPrefs.GetString("FBUserID", "");
     }
 
     public void SaveSettings()
@@ -141,6 +142,7 @@ public class PGSettings : MonoBehaviour
         PlayerPrefs.SetInt("SoundFX", 1);
         PlayerPrefs.SetInt("RemoteNot", (RemoteNotifications == true) ? 1 : 0);
         PlayerPrefs.SetInt("LocalNot", (LocalNotifications == true) ? 1 : 0);
+        PlayerPrefs.SetString("FBUserID", _FBUserID ?? "");
         PlayerPrefs.Save();
     }
 
