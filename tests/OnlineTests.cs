@@ -247,13 +247,13 @@ public class OnlineTests
 		}
 	}
 
+	// A local address nothing answers on: a services stand-in, started and stopped.
 	static string ClosedPort()
 	{
-		var l = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-		l.Start();
-		int port = ((System.Net.IPEndPoint)l.LocalEndpoint).Port;
-		l.Stop();
-		return "http://127.0.0.1:" + port;
+		var server = new Services.ServicesServer();
+		server.Start();
+		server.Stop();
+		return server.BaseUrl;
 	}
 
 	[Fact]
