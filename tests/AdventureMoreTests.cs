@@ -1,7 +1,7 @@
 using System.Text.RegularExpressions;
 using Xunit;
 
-// Issue 4, jobs 5-8: the timer, resume, the tutorial and the wrong-order message, the level details.
+// The timer, resume, the tutorial and the wrong-order message, the level details.
 public class AdventureMoreTests
 {
 	const string WrongOrder = "Try finding the words in a different order.";

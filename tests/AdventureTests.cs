@@ -3,7 +3,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-// Issue 4, jobs 1-4: adventure play, words on the board, a level solved, hints.
+// Adventure play, words on the board, a level solved, hints.
 public class AdventureTests
 {
 	// A launch with the progress on the given level (as the game server's progress is taken in),

@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Issue 5: the daily puzzle.
+// The daily puzzle.
 public class DailyTests
 {
 	// A launch on the save with the game server's clock the given days on.

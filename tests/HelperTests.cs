@@ -3,7 +3,7 @@ using TMPro;
 using UnityEngine;
 using Xunit;
 
-// Issue 8, jobs 5 and 7: UniPlatform and the scene helpers. Components the scene does not hold are
+// UniPlatform and the scene helpers. Components the scene does not hold are
 // added to objects inside a started game, wired while inactive (as a scene holds them), then woken.
 public class HelperTests
 {

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Issue 7: Facebook, leaderboards and the game server.
+// Facebook, leaderboards and the game server.
 public class OnlineTests
 {
 	static string Login(Game g)

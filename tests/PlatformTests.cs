@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Issue 8: cross-promotion, analytics, platform services, windows, the loader's fade.
+// Cross-promotion, analytics, platform services, windows, the loader's fade.
 public class PlatformTests
 {
 	static string After(Game g, float seconds)

@@ -5,7 +5,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-// Issue 6: settings, language, profile and stats.
+// Settings, language, profile and stats.
 public class SettingsTests
 {
 	static T Get<T>(string name) where T : Component

@@ -1,6 +1,6 @@
 using Xunit;
 
-// Issue 3: the start.
+// The start.
 public class StartTests
 {
 	[Fact]

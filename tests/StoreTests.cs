@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.IO;
 using Xunit;
 
-// Issue 2: the game's save file and level lines, through the first commit's own classes.
+// The game's save file and level lines, through the game's own classes.
 public class StoreTests
 {
 	[Theory]

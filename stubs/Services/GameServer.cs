@@ -26,7 +26,7 @@ namespace Services
 		public ServicesPlayer Copy()
 		{
 			var c = (ServicesPlayer)MemberwiseClone();
-			c.Progress = Progress.ToDictionary(kv => kv.Key, kv => (ServicesProgress)new ServicesProgress { Score = kv.Value.Score, PackID = kv.Value.PackID, LevelID = kv.Value.LevelID });
+			c.Progress = Progress.ToDictionary(kv => kv.Key, kv => new ServicesProgress { Score = kv.Value.Score, PackID = kv.Value.PackID, LevelID = kv.Value.LevelID });
 			return c;
 		}
 	}
