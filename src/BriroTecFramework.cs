@@ -460,14 +460,14 @@ public class BriroTecFramework : MonoBehaviour
 
 		WWW www = new WWW (url);
 		yield return www;
-		string decompText = www.text;
+		string responseText = www.text;
 		if (!string.IsNullOrEmpty (www.error)) {
 			if (OnError != null) {
 				OnError (www.error);
 			}
 		} else {
 			if (OnSuccess != null) {
-				OnSuccess (decompText);
+				OnSuccess (responseText);
 			}
 		}
 
@@ -525,13 +525,13 @@ public static class PGTextureExtension
 	/// Returns null and writes nothing for a refused key. Otherwise it overwrites any earlier file
 	/// with the same key.
 	/// </summary>
-	public static string CacheTexture (this Texture2D text, string key)
+	public static string CacheTexture (this Texture2D texture, string key)
 	{
 		string filepath = GetCachePath (key);
 		if (filepath == null) {
 			return null;
 		}
-		var bytes = text.EncodeToPNG ();
+		var bytes = texture.EncodeToPNG ();
 		if (File.Exists (filepath)) {
 			File.Delete (filepath);
 		}

@@ -471,20 +471,20 @@ public class FBSmartTV: MonoBehaviour {
 
         // An empty byte body with the three-argument constructor is sent as a request with a body
         // rather than a plain GET.
-        WWW www2 = new WWW(url, Encoding.UTF8.GetBytes(data), headers);
-        yield return www2;
+        WWW www = new WWW(url, Encoding.UTF8.GetBytes(data), headers);
+        yield return www;
 
-        if (!string.IsNullOrEmpty(www2.error))
+        if (!string.IsNullOrEmpty(www.error))
         {
             if (OnError != null)
-                OnError(www2.text);
+                OnError(www.text);
         }
         else if (OnSuccess != null)
         {
-            OnSuccess(www2.text);
+            OnSuccess(www.text);
         }
-        www2.Dispose();
-        www2 = null;
+        www.Dispose();
+        www = null;
     }
     #endregion HttpRequester
 }

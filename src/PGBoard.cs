@@ -194,15 +194,15 @@ public class PGBoard : MonoBehaviour
 
 	public bool DailyCheckAllLetterPlaced()
 	{
-		bool b = true;
+		bool allPlaced = true;
 		for (int i = 0; i < DailySuggestList.Length; i++) {
 			if(DailySuggestList[i] == null)
 			{
-				b = false;
+				allPlaced = false;
 				break;
 			}
 		}
-		return b;
+		return allPlaced;
 	}
 
 	/// <summary>
@@ -250,14 +250,14 @@ public class PGBoard : MonoBehaviour
 
 	public bool CheckDailyPuzzleIsCorrect()
 	{
-		string str = string.Empty;
+		string guess = string.Empty;
 		for (int i = 0; i < DailySuggestList.Length; i++) {
 			// Slots are read in order, so the guess is the letters left to right; this assumes
 			// every slot is filled.
-			str += DailySuggestList [i].Letter.ToString ();
+			guess += DailySuggestList [i].Letter.ToString ();
 		}
-		_D.Log ("str: " + str + " word:" + PGSession.inst.DailyPuzzles[PGSettings.inst.GameLanguage].word);
-		return str.Equals (PGSession.inst.DailyPuzzles[PGSettings.inst.GameLanguage].word);
+		_D.Log ("str: " + guess + " word:" + PGSession.inst.DailyPuzzles[PGSettings.inst.GameLanguage].word);
+		return guess.Equals (PGSession.inst.DailyPuzzles[PGSettings.inst.GameLanguage].word);
 	}
 
 	public void removeFromSuggestList(PGDailyLetterB letter)

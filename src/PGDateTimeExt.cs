@@ -9,9 +9,9 @@ public static class PGDateTimeExt
 		DateTime sTime = new DateTime(1970, 1, 1, 0, 0, 0);
 		TimeSpan ts = date - sTime;
 		// Fractional seconds are truncated toward zero.
-		int flag = (int)ts.TotalSeconds;
-		_D.Log("Date: " + date.ToString() + " return:" + flag.ToString());
-		return flag;
+		int seconds = (int)ts.TotalSeconds;
+		_D.Log("Date: " + date.ToString() + " return:" + seconds.ToString());
+		return seconds;
 	}	
 
 	public static DateTime GetDateTimeFromUnixTime(ulong unixTime){

@@ -115,8 +115,8 @@ public class PGEventManager : MonoBehaviour {
 		// Pack 2, level 1 shows the tutorial once, delaying game start and timer by 5 s; a
 		// Tutorial flag other than 0 skips it.
 		if (p == 2 && l == 1) {
-			int a = PGSceneManager.inst.DataStorage.GetInt ("Tutorial", 0);
-			if (a == 0) {
+			int tutorialShown = PGSceneManager.inst.DataStorage.GetInt ("Tutorial", 0);
+			if (tutorialShown == 0) {
 				PGTutorialManager.inst.ShowTutorial ();
 				PGBoard.inst.TimedMethod (5f, () => {
 					PGSession.inst.GameMode = eGameModes.Started;

@@ -45,10 +45,10 @@ public class PGFloatSec
 
     void Initialize(float i, Action<float> _OnChangeCallback)
     {
-        Random seed = new Random();
+        Random rand = new Random();
         // The offset is drawn before Value is set, because the setter adds it and the getter
         // subtracts it. Next excludes 9999, so the offset is 1234 to 9998.
-        sign = seed.Next(1234, 9999);
+        sign = rand.Next(1234, 9999);
 
         Value = i;
         if (_OnChangeCallback != null)

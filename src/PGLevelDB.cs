@@ -72,15 +72,15 @@ public class PGLevelDB : MonoBehaviour
         LevelSolveds.Clear();
         if (data.ContainsKey("Data"))
         {
-            List<object> dataGetFriends = (List<object>)data["Data"];
-            for (int i = 0; i < dataGetFriends.Count; i++)
+            List<object> rows = (List<object>)data["Data"];
+            for (int i = 0; i < rows.Count; i++)
             {
-                Dictionary<string, object> friend = (Dictionary<string, object>)dataGetFriends[i];
+                Dictionary<string, object> row = (Dictionary<string, object>)rows[i];
                 LevelSolvedDB l = new LevelSolvedDB();
-                l.Lang = friend["LangID"].ToString();
-                l.Category = int.Parse(friend["Category"].ToString());
-                l.Level=int.Parse(friend["Level"].ToString());
-                l.Count = long.Parse(friend["Count"].ToString());
+                l.Lang = row["LangID"].ToString();
+                l.Category = int.Parse(row["Category"].ToString());
+                l.Level=int.Parse(row["Level"].ToString());
+                l.Count = long.Parse(row["Count"].ToString());
                 LevelSolveds.Add(l);
             }
         }
@@ -110,35 +110,35 @@ public class PGLevelDB : MonoBehaviour
     {
     }
 
-    int i;
+    int dailyPuzzleLoadCount;
     public void LoadDailyPuzzle()
     {
         DateTime n = System.DateTime.Now;
         // DayOfYear runs from 1 to 366, so it is used as a 1-based line number in each daily file.
         // On day 40, line index 39 is used.
-        int id = n.DayOfYear;
+        int dayOfYear = n.DayOfYear;
 
-        string str = string.Empty;
+        string en = string.Empty;
         string tr = string.Empty;
         List<string> DailyPuzzlesEN = DailyEN.text.Split(new char[] { '\n' }).PGToList();
-        if (id <= DailyPuzzlesEN.Count)
+        if (dayOfYear <= DailyPuzzlesEN.Count)
         {
-            str = DailyPuzzlesEN[id - 1];
+            en = DailyPuzzlesEN[dayOfYear - 1];
         }
 
         List<string> DailyPuzzlesTR = DailyTR.text.Split(new char[] { '\n' }).PGToList();
-        if (id <= DailyPuzzlesTR.Count)
+        if (dayOfYear <= DailyPuzzlesTR.Count)
         {
-            tr = DailyPuzzlesTR[id - 1];
+            tr = DailyPuzzlesTR[dayOfYear - 1];
         }
 
         DailyPuzzlesEN.Clear();
         DailyPuzzlesEN = null;
         DailyPuzzlesTR.Clear();
         DailyPuzzlesTR = null;
-        // When the file has fewer lines than the day number, str stays empty, Split gives one
+        // When the file has fewer lines than the day number, en stays empty, Split gives one
         // element, and that language's puzzle has no letters.
-        string[] dpEN = str.Split(new char[] { ',' });
+        string[] dpEN = en.Split(new char[] { ',' });
         string[] dpTR = tr.Split(new char[] { ',' });
 
         // Cleared first because Dictionary.Add throws when a language key is already present.
@@ -155,7 +155,7 @@ public class PGLevelDB : MonoBehaviour
             letters = dpTR.Length > 1 ? dpTR[1].Trim() : string.Empty
         });
 
-        i++;
+        dailyPuzzleLoadCount++;
    }
 
     /// <summary>
@@ -164,7 +164,7 @@ public class PGLevelDB : MonoBehaviour
     public void Load()
     {
         _D.Log("LevelDB Load", false);
-        int bsize = PGSession.inst.AktifPackID;
+        int packID = PGSession.inst.AktifPackID;
         Packs.Clear();
 
         string lang = PGBoard.inst.GetLangCode();
@@ -182,23 +182,23 @@ public class PGLevelDB : MonoBehaviour
         for (int i = 1; i <= LastPackID; i++)
         {
             PGLevelPack pack = new PGLevelPack();
-            Dictionary<string, object> packsevels = (Dictionary<string, object>)items["P" + i];
-            if (packsevels.ContainsKey("Size"))
+            Dictionary<string, object> packData = (Dictionary<string, object>)items["P" + i];
+            if (packData.ContainsKey("Size"))
             {
-                pack.Size = int.Parse(packsevels["Size"].ToString());
+                pack.Size = int.Parse(packData["Size"].ToString());
             }
 
-            if (packsevels.ContainsKey("Levels"))
+            if (packData.ContainsKey("Levels"))
             {
-                List<object> levels = (List<object>)packsevels["Levels"];
-                int deneme = 1;
+                List<object> levels = (List<object>)packData["Levels"];
+                int nextLevelID = 1;
                 foreach (object j in levels)
                 {
                     Dictionary<string, object> level = (Dictionary<string, object>)j;
                     PGLevel l = new PGLevel();
                     // Level IDs are the 1-based position within the pack's list, and the JSON does
                     // not supply them.
-                    l.LevelID = deneme++;
+                    l.LevelID = nextLevelID++;
                     l.pack = pack;
 
                     if (level.ContainsKey("Word"))

@@ -6,12 +6,12 @@ public static class PGPolyUtils {
 			if (cam == null)
 				cam = Camera.main;
 
-			Vector3 cen = cam.WorldToScreenPoint(new Vector3(bounds.min.x, bounds.max.y, 0f));
-			Vector3 ext = cam.WorldToScreenPoint(new Vector3(bounds.max.x, bounds.min.y, 0f));
+			Vector3 topLeft = cam.WorldToScreenPoint(new Vector3(bounds.min.x, bounds.max.y, 0f));
+			Vector3 bottomRight = cam.WorldToScreenPoint(new Vector3(bounds.max.x, bounds.min.y, 0f));
 
 			// Screen y is flipped so the rect's origin is top-left; the z of the bounds is
 			// ignored.
-			return new Rect(cen.x, Screen.height - cen.y, ext.x - cen.x, cen.y - ext.y);
+			return new Rect(topLeft.x, Screen.height - topLeft.y, bottomRight.x - topLeft.x, topLeft.y - bottomRight.y);
 		}
 
 		public static Vector3 BoundsToScreenClamp(Bounds bounds, Transform t, Camera cam = null)

@@ -316,15 +316,15 @@ public class PGSession : MonoBehaviour
         PPL = ppl;
 
         /// HINTS BAKILIYOR...
-        System.Object obj2 = PGSceneManager.inst.DataStorage.GetObject("LastGameHints_" + PGBoard.inst.GetLangCode(), null);
-        if (obj2 != null)
+        System.Object savedHints = PGSceneManager.inst.DataStorage.GetObject("LastGameHints_" + PGBoard.inst.GetLangCode(), null);
+        if (savedHints != null)
         {
             // Older saves hold string keys and object lists; these are parsed into ints and the
             // letters flagged here.
-            if (obj2 is Dictionary<string, System.Object>)
+            if (savedHints is Dictionary<string, System.Object>)
             {
                 /// For loading old keys..
-                Dictionary<string, System.Object> hintObject = (Dictionary<string, System.Object>)obj2;
+                Dictionary<string, System.Object> hintObject = (Dictionary<string, System.Object>)savedHints;
 
                 foreach (KeyValuePair<string, System.Object> item in hintObject)
                 {
@@ -339,9 +339,9 @@ public class PGSession : MonoBehaviour
                     Hints.Add(int.Parse(item.Key), listInt);
                 }
             }
-            else if (obj2 is Dictionary<int, List<int>>)
+            else if (savedHints is Dictionary<int, List<int>>)
             {
-                Dictionary<int, List<int>> hintObject = (Dictionary<int, List<int>>)obj2;
+                Dictionary<int, List<int>> hintObject = (Dictionary<int, List<int>>)savedHints;
 
                 // Copies the dictionary, but the inner lists stay shared with the stored object.
                 Hints = new Dictionary<int, List<int>>(hintObject);

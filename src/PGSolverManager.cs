@@ -147,9 +147,9 @@ public class PGSolverManager : MonoBehaviour
 	/// <summary>
 	/// Packs 3, 4 and any unknown pack all get 0.35.
 	/// </summary>
-	Vector3 GetLetterScaleForPack(int i)
+	Vector3 GetLetterScaleForPack(int packID)
 	{
-		switch(i)
+		switch(packID)
 		{
 			case 1: 
 				return PGVector3.Same(0.66f);
@@ -214,11 +214,11 @@ public class PGSolverManager : MonoBehaviour
 	public bool CheckCellIDs(int word, int letter)
 	{
 		int id = -1;
-		foreach(var i in PGBoard.inst.Board)
+		foreach(var cell in PGBoard.inst.Board)
 		{
-			if (i.isFilled && i.Letter.cube.pos.X == word && i.Letter.cube.pos.Y == letter)
+			if (cell.isFilled && cell.Letter.cube.pos.X == word && cell.Letter.cube.pos.Y == letter)
 			{
-				id = i.CellID;
+				id = cell.CellID;
 				break;
 			}
 		}

@@ -56,21 +56,21 @@ public class PGStatManager : MonoBehaviour
 	/// </summary>
 	public string GetPlayedStr()
 	{
-		string sandat = string.Empty;
+		string playedText = string.Empty;
 		TimeSpan t = TimeSpan.FromMinutes(Played);
 		if (t.TotalHours >= 1)
 		{
-			sandat += string.Format("{0}" + PGLocalization.inst.GetString("HOUR") + " ", (int)t.TotalHours);
+			playedText += string.Format("{0}" + PGLocalization.inst.GetString("HOUR") + " ", (int)t.TotalHours);
 		}	
 		if (t.Minutes > 0)
 		{
-			sandat += string.Format("{0}" + PGLocalization.inst.GetString("MIN"), t.Minutes);
+			playedText += string.Format("{0}" + PGLocalization.inst.GetString("MIN"), t.Minutes);
 		}	
-		if (string.IsNullOrEmpty(sandat))
+		if (string.IsNullOrEmpty(playedText))
 		{
-			sandat = "-";	
+			playedText = "-";	
 		}
-		return sandat;
+		return playedText;
 	}
 	
 	public ulong GetTotalScore()

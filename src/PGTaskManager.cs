@@ -87,13 +87,13 @@ public class PGTaskManager : MonoBehaviour
 	/// </summary>
 	public void KillAll (string Key)
 	{
-		List<string> indexes = new List<string> ();
+		List<string> ids = new List<string> ();
 		foreach (var item in pool) {
 			if (item.Value._key == Key) {
-				indexes.Add (item.Value._uniqueID);
+				ids.Add (item.Value._uniqueID);
 			}
 		}
-		indexes.PGEach (s => {
+		ids.PGEach (s => {
 			pool.Remove(s);
 		});
 	}

@@ -11,13 +11,13 @@ public static class PGTextMeshProCounter
 	/// </summary>
 	public static void PGCountIt(this TextMeshPro tm, int num, float time, float delay = 0, Action OnCompleted = null, int start = 0)
 	{	
-		int oldnum = start;
+		int tweenValue = start;
 		int current = start;
-		DOTween.To(()=> oldnum, x => oldnum = x, num, time).SetDelay(delay).OnUpdate(()=> {
-			if (current != oldnum)
+		DOTween.To(()=> tweenValue, x => tweenValue = x, num, time).SetDelay(delay).OnUpdate(()=> {
+			if (current != tweenValue)
 			{
-				current = oldnum;
-				tm.text = oldnum.ToString();				
+				current = tweenValue;
+				tm.text = tweenValue.ToString();				
 				tm.ForceMeshUpdate();
 			}
 		}).OnComplete(()=>{

@@ -7,9 +7,9 @@ public static class PGTextureExt
 	/// Writes the texture as key.png in persistentDataPath, replacing any earlier file;
 	/// isTextureCached checks the same path.
 	/// </summary>
-	public static void Cache(this Texture2D text, string key)
+	public static void Cache(this Texture2D texture, string key)
 	{
-		byte[] bytes = text.EncodeToPNG();
+		byte[] bytes = texture.EncodeToPNG();
 		var dest = System.IO.Path.Combine(Application.persistentDataPath, key + ".png");
 		File.WriteAllBytes(dest, bytes);		
 	}

@@ -17,7 +17,7 @@ public class PGTimer : MonoBehaviour
     private float restSeconds;
     private int roundedRestSeconds;
 	
-	private float Timeleft;		
+	private float elapsedSeconds;		
 
 	public event System.Action OnTimerStart;
 	public event System.Action OnTimerPaused;
@@ -99,7 +99,7 @@ public class PGTimer : MonoBehaviour
         }
 	}
 	
-    int tmpSecond;
+    int lastReportedSecond;
 	/// <summary>
 	/// Ignored while already running or when the session level was reset; otherwise it restarts
 	/// from the full length.
@@ -128,18 +128,18 @@ public class PGTimer : MonoBehaviour
 	{
 		if (aktif)
 		{
-			Timeleft = (Time.time - startTime);
+			elapsedSeconds = (Time.time - startTime);
             // Example: length 90, 30 seconds since start, 5 seconds paused gives 65 seconds left.
-            restSeconds = CountDownSeconds - Timeleft + PauseDiff;
+            restSeconds = CountDownSeconds - elapsedSeconds + PauseDiff;
             roundedRestSeconds = Mathf.CeilToInt(restSeconds);
 			// Updates go out at most once every 10 frames, and only when the whole second changes.
 			if ((Time.frameCount % 10) == 0)// update every 10 frames
 			{
 				if (OnTimerUpdate != null)
 				{
-					if (tmpSecond != roundedRestSeconds)
+					if (lastReportedSecond != roundedRestSeconds)
 					{
-						tmpSecond = roundedRestSeconds;
+						lastReportedSecond = roundedRestSeconds;
 						OnTimerUpdate(roundedRestSeconds);
 					}
 				}

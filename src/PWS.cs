@@ -62,7 +62,7 @@ public class PWS : MonoBehaviour
 
         yield return www;
 
-        string decompText = www.text;
+        string responseText = www.text;
 
         if (!string.IsNullOrEmpty(www.error))
         {
@@ -72,7 +72,7 @@ public class PWS : MonoBehaviour
         else
         {
             if (OnSuccess != null)
-                OnSuccess(new PWSResponse(decompText, true));
+                OnSuccess(new PWSResponse(responseText, true));
         }
 
         www.Dispose();
@@ -90,7 +90,7 @@ public class PWS : MonoBehaviour
 
         yield return www;
 
-        string decompText = www.text;
+        string responseText = www.text;
 
         if (!string.IsNullOrEmpty(www.error))
         {
@@ -100,7 +100,7 @@ public class PWS : MonoBehaviour
         else
         {
             if (OnSuccess != null)
-                OnSuccess(decompText);
+                OnSuccess(responseText);
         }
 
         www.Dispose();
@@ -134,11 +134,11 @@ public class PWS : MonoBehaviour
         WWW www = new WWW(url, rawData, dic);
         yield return www;
 
-        string decompText = www.text;
+        string responseText = www.text;
         _D.Log(url);
         _D.Log(www.text);
 
-        PWSResponse res = new PWSResponse(decompText, true);
+        PWSResponse res = new PWSResponse(responseText, true);
         if (!string.IsNullOrEmpty(www.error))
         {
             _D.Log("httpPost error:" + www.error);

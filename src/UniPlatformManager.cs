@@ -38,7 +38,7 @@ public class UniPlatformManager : MonoBehaviour {
 	/// the GameObject is destroyed.
 	/// </summary>
 	public void UPRestrict(UPPlatformGroup pgrp, bool Setup = false, eUniPlatform Platform = eUniPlatform.Unknown, eUniEdition Edition = eUniEdition.All) {
-		bool nonCustomItemMatch = false;
+		bool itemMatch = false;
 		// UPPlatformGroup
 		if(pgrp.GroupType == eGroupType.Platform) {
 			eUniPlatform curPlat = UniPlatform.platform;
@@ -51,19 +51,19 @@ public class UniPlatformManager : MonoBehaviour {
 				if(item.PlatformID == eUniPlatform.Custom) {
 					// Custom items are checked against the device at runtime, or against Platform
 					// in Setup. Edition is never consulted for them.
-					nonCustomItemMatch = UPCustomExpression(item, Setup, Platform);
+					itemMatch = UPCustomExpression(item, Setup, Platform);
 				} else {
 					// is not custom
-					nonCustomItemMatch = (item.PlatformID == curPlat && (item.Edition == Edition || (Edition == eUniEdition.All))) ? true : false;	
+					itemMatch = (item.PlatformID == curPlat && (item.Edition == Edition || (Edition == eUniEdition.All))) ? true : false;	
 
 				}
 
-				if(nonCustomItemMatch) {
+				if(itemMatch) {
 					break;
 				}
 			}
 
-			if(!nonCustomItemMatch) {
+			if(!itemMatch) {
 				RemoveGOFromScene();
 			}
 		}
