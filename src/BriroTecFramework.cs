@@ -176,10 +176,7 @@ public class BriroTecFramework : MonoBehaviour
 	public void ShowFullScreenIfReady ()
 	{
 		if (Apps.Count > 0) {
-			var filter = Apps.PGWhere (app => {
-				bool aa = true;
-				return app.Featured == aa;
-			});
+			var filter = Apps.PGWhere (app => app.Featured);
 			if (filter.Count > 0) {
 				var app = filter [0];
 				if (IncFeaturedCount (app.PolyID)) {

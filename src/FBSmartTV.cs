@@ -25,8 +25,7 @@ public struct FBUserInfo
         _data.Add("FBID", FBID);
         _data.Add("firstName", FirstName);
         _data.Add("lastName", LastName);
-        string js = MiniJSON.Json.Serialize(_data);
-        return js;
+        return MiniJSON.Json.Serialize(_data);
     }
 }
 
@@ -41,8 +40,7 @@ public static class FBSmartTVUtils
     {
         System.DateTime unixStart = new System.DateTime(1970, 1, 1, 0, 0, 0);
         TimeSpan elapsedTime = date - unixStart;
-        int timestamp = (int)elapsedTime.TotalSeconds;
-        return timestamp;
+        return (int)elapsedTime.TotalSeconds;
     }
 
     /// <summary>
@@ -186,8 +184,7 @@ public class FBSmartTV: MonoBehaviour {
         data.Add("access_token", AppClientToken);
         data.Add("scope", permissionScope);
 
-        var url = urlLogin;
-        HttpPost(url, data, (string res) => { ParseLoginResult(res); }, (string error) => {
+        HttpPost(urlLogin, data, (string res) => { ParseLoginResult(res); }, (string error) => {
             if (OnFBActivationError != null)
             {
                 OnFBActivationError(ParseErrorBody(error));

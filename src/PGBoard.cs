@@ -367,9 +367,8 @@ public class PGBoard : MonoBehaviour
 	//if its around any location(cells)
 	public bool isNeighbor(int desc, int target)
 	{
-		int i = (int)BoardSize;
 		// Both arguments are 0-based Board indexes; the +1 matches the 1-based keys in Pos.
-		return Pos [i] [desc + 1].Contains (target + 1);
+		return Pos [(int)BoardSize] [desc + 1].Contains (target + 1);
 	}
 
 	//if its around selected cell
@@ -379,8 +378,7 @@ public class PGBoard : MonoBehaviour
 			// Only the last picked cell counts, so a new tile must touch the end of the current
 			// path.
 			int lastTag = SelectedCells [SelectedCells.Count - 1];
-			int i = (int)BoardSize;
-			return Pos [i] [lastTag + 1].Contains (target + 1);
+			return Pos [(int)BoardSize] [lastTag + 1].Contains (target + 1);
 		} else
 			return true;
 	}

@@ -15,8 +15,7 @@ public static class PGColorExt
 	public static string PGGetCSSCode(this Color c)
 	{
 		Color32 cor = (Color32)c;
-		string cSSCode = string.Format("#{0}{1}{2}", cor.r.ToString("X2"), cor.g.ToString("X2"), cor.b.ToString("X2"));
-		return cSSCode;
+		return string.Format("#{0}{1}{2}", cor.r.ToString("X2"), cor.g.ToString("X2"), cor.b.ToString("X2"));
 	}
 
 	public static void PGPrint(this Color c)

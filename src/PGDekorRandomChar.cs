@@ -8,7 +8,6 @@ public class PGDekorRandomChar : MonoBehaviour {
 	/// uses the other set.
 	/// </summary>
 	public void RandomChar(){
-		string rand = PGUtils.GetRandomAlpha (PGSettings.inst.GameLanguage == eLanguage.Turkish);
-		tmChar.text = rand;
+		tmChar.text = PGUtils.GetRandomAlpha (PGSettings.inst.GameLanguage == eLanguage.Turkish);
 	}
 }

@@ -94,9 +94,8 @@ public class PGLetter : MonoBehaviour
     public void FallDown()
     {
         int bsize = (int)PGBoard.inst.BoardSize;
-        int boardLen = bsize * bsize;
         int min = 1;
-        int max = boardLen;
+        int max = bsize * bsize;
         for (int i = CellID + bsize; i >= min && i <= max; i = i + bsize)
         {
             PGCell nextCell = PGBoard.inst.Board[i - 1];

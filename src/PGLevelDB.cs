@@ -113,10 +113,9 @@ public class PGLevelDB : MonoBehaviour
     int dailyPuzzleLoadCount;
     public void LoadDailyPuzzle()
     {
-        DateTime n = System.DateTime.Now;
         // DayOfYear runs from 1 to 366, so it is used as a 1-based line number in each daily file.
         // On day 40, line index 39 is used.
-        int dayOfYear = n.DayOfYear;
+        int dayOfYear = System.DateTime.Now.DayOfYear;
 
         string en = string.Empty;
         string tr = string.Empty;

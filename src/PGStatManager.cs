@@ -47,8 +47,7 @@ public class PGStatManager : MonoBehaviour
 	public ulong GetLangScore(eLanguage lang)
 	{
 		string lc = PGBoard.inst.GetLangCode(lang);
-		ulong langscore = PGSceneManager.inst.DataStorage.GetLong("UserScore_" + lc, 0);
-		return langscore;
+		return PGSceneManager.inst.DataStorage.GetLong("UserScore_" + lc, 0);
 	}
 	
 	/// <summary>
@@ -77,8 +76,7 @@ public class PGStatManager : MonoBehaviour
 	{
 		ulong en = GetLangScore(eLanguage.English);
 		ulong tr = GetLangScore(eLanguage.Turkish);
-		ulong tot = en + tr;
-		return tot;
+		return en + tr;
 	}
 	
 	/// <summary>

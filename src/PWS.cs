@@ -429,9 +429,7 @@ public class PWS : MonoBehaviour
 
     string PWSGetURL(string suffix)
     {
-        string url = string.Format("{0}/pga/{1}", PWSServerUrl, suffix);
-
-        return url;
+        return string.Format("{0}/pga/{1}", PWSServerUrl, suffix);
     }
 
     public static string UnPack(string s)

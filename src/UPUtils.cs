@@ -12,8 +12,7 @@ public static class UPUtils {
 	public static string EncodeTo64(string toEncode) {
 		if(!string.IsNullOrEmpty(toEncode)) {
 			byte[] toEncodeAsBytes	= System.Text.ASCIIEncoding.ASCII.GetBytes(toEncode);
-			string returnValue		= System.Convert.ToBase64String(toEncodeAsBytes);
-			return returnValue;
+			return System.Convert.ToBase64String(toEncodeAsBytes);
 		} else {
 			return string.Empty;
 		}
@@ -24,8 +23,7 @@ public static class UPUtils {
 		if(!string.IsNullOrEmpty(encodedData)) {
 			// Throws FormatException on text that is not valid Base64.
 			byte[] encodedDataAsBytes	= System.Convert.FromBase64String(encodedData);
-			string returnValue			= System.Text.ASCIIEncoding.ASCII.GetString(encodedDataAsBytes);
-			return returnValue;
+			return System.Text.ASCIIEncoding.ASCII.GetString(encodedDataAsBytes);
 		} else {
 			return string.Empty;
 		}
