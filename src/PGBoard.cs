@@ -349,7 +349,7 @@ public class PGBoard : MonoBehaviour
 			for(int e = 0; e < Count; e++)
 			{
 				ID++;
-				GameObject cell = GameObject.Instantiate(PGVars.inst.pfCell) as GameObject;
+				GameObject cell = GameObject.Instantiate(PGVars.inst.pfCell);
 				PGCell Cell = cell.GetComponent<PGCell>();
 				cell.transform.parent = PGVars.inst.BoardContainer;
 				cell.transform.localPosition = new Vector3(StartX + (StepX * e), StartY - (StepY * i));
@@ -450,7 +450,7 @@ public class PGBoard : MonoBehaviour
 	public void CreateLetterFor(PGCube cube, int ID)
 	{
 		GameObject prefab = GetLetterPrefabForSize (BoardSize);
-		GameObject obj = GameObject.Instantiate (prefab) as GameObject;
+		GameObject obj = GameObject.Instantiate (prefab);
 		obj.transform.parent = Board [ID].transform;
 		obj.transform.PGResetPosition ();
 		PGLetter letter = obj.GetComponent<PGLetter> ();
@@ -461,7 +461,7 @@ public class PGBoard : MonoBehaviour
 	{		
 		// The size enum's number is used as the side length elsewhere (Pos lookup), so Board2x2
 		// maps to index 0 here; the prefab array must be ordered by size.
-		return PGVars.inst.pfLetters [(int)size - 2]; //Board2x2 starts from 2 so starts from 0th index.
+		return PGVars.inst.pfLetters [(int)size - (int)eBoardSize.Board2x2]; //Board2x2 starts from 2 so starts from 0th index.
 	}
 
 	void Update()
@@ -557,7 +557,7 @@ public class PGBoard : MonoBehaviour
 	
 	public void ShowAlreadyCompletedText(int v)
 	{
-		GameObject go = GameObject.Instantiate(PGVars.inst.pfAlreadyCompleted) as GameObject;
+		GameObject go = GameObject.Instantiate(PGVars.inst.pfAlreadyCompleted);
 		go.transform.parent = PGVars.inst.trScoreTextParent;
 		PGAlreadyCompleted txt = go.GetComponent<PGAlreadyCompleted>();
 		txt.StartAnim(PGVars.inst.trScoreTextTarget, v);
@@ -565,7 +565,7 @@ public class PGBoard : MonoBehaviour
 
 	public void ShowCoin(int c)
 	{
-		GameObject go = GameObject.Instantiate(PGVars.inst.pfCoinEarnText) as GameObject;
+		GameObject go = GameObject.Instantiate(PGVars.inst.pfCoinEarnText);
 		go.transform.parent = PGVars.inst.trScoreTextParent;
 		PGEarnCoinText txt = go.GetComponent<PGEarnCoinText>();
 		txt.StartAnim(PGVars.inst.trEarnCoinTextTarget, c);
@@ -574,7 +574,7 @@ public class PGBoard : MonoBehaviour
 	
 	public void ShowScoreText(int score, int bonusScore)
 	{
-		GameObject go = GameObject.Instantiate(PGVars.inst.pfScoreText) as GameObject;
+		GameObject go = GameObject.Instantiate(PGVars.inst.pfScoreText);
 		go.transform.parent = PGVars.inst.trScoreTextParent;
 		PGScoreText txt = go.GetComponent<PGScoreText>();
 		txt.StartAnim(PGVars.inst.trScoreTextTarget, score, bonusScore);

@@ -161,7 +161,7 @@ public static class PGIEnumerableExt
 		int result = 0;
 		// Overflow wraps silently in the default unchecked context.
 		for(int i=0; i<source.Count;i++){
-			result += Convert.ToInt32(source[i]);
+			result += source[i];
 		}
 		return result;
 	}
@@ -170,7 +170,7 @@ public static class PGIEnumerableExt
 	{
 		float result = 0;
 		for(int i=0; i<source.Count;i++){
-			result += Convert.ToSingle(source[i]);
+			result += source[i];
 		}
 		return result;
 	}

@@ -118,12 +118,11 @@ public class PGSettings : MonoBehaviour
 
     public void LoadSettings(bool loadavatar = true)
     {
-        int starter = 1;
         int _lngTest = PlayerPrefs.GetInt("GameLang", 0);
-        // A stored 0 means no language was chosen, so language value 1 is used.
+        // A stored 0 means no language was chosen, so English is used.
         if (_lngTest == 0)
         {
-            _GameLanguage = (eLanguage)starter;
+            _GameLanguage = eLanguage.English;
         }
         else
         {

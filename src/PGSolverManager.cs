@@ -133,7 +133,7 @@ public class PGSolverManager : MonoBehaviour
 	{
 		if (isLetterOpened(word, letter))
 			return;
-		GameObject _obj = Instantiate(PGVars.inst.pfLetter) as GameObject;
+		GameObject _obj = Instantiate(PGVars.inst.pfLetter);
 		_obj.transform.parent = this.transform;
 		_obj.transform.position = GetPosition(word, letter);
 		_obj.transform.localScale = PGVector3.Same(0.35f);

@@ -251,7 +251,7 @@ public class PGWindow_Leaderboard : PGWindow {
 
 		dFriendList.PGEach ((fr, index) =>
 		{
-			GameObject newLeaderboardItem = GameObject.Instantiate( PGVars.inst.pfLeaderboardItem ) as GameObject;
+			GameObject newLeaderboardItem = GameObject.Instantiate( PGVars.inst.pfLeaderboardItem );
 			PGFBUserItem fbUserItem = newLeaderboardItem.GetComponent<PGFBUserItem>();
 			newLeaderboardItem.transform.parent = FriendContentParent;
 
@@ -280,7 +280,7 @@ public class PGWindow_Leaderboard : PGWindow {
 
 		dGlobalList.PGEach ( (f, index)=>{
 
-				GameObject globalItem = GameObject.Instantiate( PGVars.inst.pfLeaderboardItem ) as GameObject;
+				GameObject globalItem = GameObject.Instantiate( PGVars.inst.pfLeaderboardItem );
 			PGFBUserItem fbUserItem = globalItem.GetComponent<PGFBUserItem>();
 			globalItem.transform.parent = GlobalContentParent;
 				fbUserItem.Setup ( f.FBID , f.Name, f.Score, index + 1, f.Progress_Level, f.Progress_Pack );

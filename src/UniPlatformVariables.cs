@@ -41,8 +41,8 @@ public class UniPlatformVariables : MonoBehaviour {
 			if(item.VariableName.Equals(key)) {
 				foreach(UPVariableBase itemL2 in item.VarItems) {
 					if(itemL2.Platform == platform) {
-						// An edition of 0 on either side acts as a wildcard.
-						if((itemL2.Edition == edition || (int)itemL2.Edition == 0 || (int)edition == 0)) { 
+						// All on either side acts as a wildcard.
+						if((itemL2.Edition == edition || itemL2.Edition == eUniEdition.All || edition == eUniEdition.All)) { 
 							val = itemL2.Value;
 							break;
 						}

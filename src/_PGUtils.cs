@@ -276,7 +276,7 @@ public static class PGTransformExt
         this UnityEngine.Transform t,
         UnityEngine.GameObject pfPrefab)
     {
-        UnityEngine.GameObject go = UnityEngine.GameObject.Instantiate(pfPrefab) as GameObject;
+        UnityEngine.GameObject go = UnityEngine.GameObject.Instantiate(pfPrefab);
         go.transform.parent = t;
         go.transform.localPosition = Vector3.zero;
         return go;
